@@ -1,0 +1,7 @@
+namespace XNetABox.Instance.UI.ABox
+{
+    internal sealed partial class ABoxSettings {
+        public ABoxSettings() {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Support.InstInfoNS
+{
+    public enum TriggerTypeEnum
+    {
+        None, HIGHLEVEL, LOWLEVEL, RISING, FALLING
+    }
+}
