@@ -9,9 +9,6 @@ namespace ABox
     {
         #region Windows 窗体设计器生成的代码
 
-        private CustomListBox.MyListBox myListBox1;
-        private Panel panel3;
-        private Panel panel4;
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();

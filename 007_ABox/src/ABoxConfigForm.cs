@@ -13,6 +13,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using CustomListBox;
 using MultiLanguage;
+using XNetABox.Instance.UI.ABox;
 
 namespace ABox
 {
@@ -47,6 +48,13 @@ namespace ABox
         bool WirelessModeLabel_flag = false;
         private Delegate_winEnableDown delegate_winEnableDown = null;
         private Delegate_winEnableUpdate delegate_winEnableUp = null;
+        //USB透传
+        private bool pingFlag = false;
+        private bool isUSBVPN = false;
+        private bool isUSBLAN = false;
+        private bool listFlag = false;
+        private bool systemFlag = GetOSBit();
+        private string[] deviceStrTemp = new string[1] { "" };
 
         [DllImport("shell32.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern bool SHGetSpecialFolderPath(IntPtr hwndOwner, [Out] StringBuilder lpszPath, int nFolder, bool fCreate);

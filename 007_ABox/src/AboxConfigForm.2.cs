@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using XNetClient;
 using MultiLanguage; 
+using XNetABox.Instance.UI.ABox;
  
 namespace ABox
 {

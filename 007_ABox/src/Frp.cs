@@ -473,6 +473,7 @@ namespace ABox
         private static string SystemPlatform_32_64()
         {
             string p = string.Empty;
+            if (Type.GetType("Mono.Runtime") != null) return (IntPtr.Size * 8).ToString();//Mono下无WMI，取进程位宽
 
             ConnectionOptions oConn = new ConnectionOptions();
             ManagementScope oMs = new ManagementScope("\\\\localhost", oConn);

@@ -562,6 +562,7 @@ namespace ABox
         private string SystemPlatform_32_64()
         {
             string addressWidth = string.Empty;
+            if (Type.GetType("Mono.Runtime") != null) return (IntPtr.Size * 8).ToString();//Mono下无WMI，取进程位宽
             ConnectionOptions conOpt = new ConnectionOptions();
             ManagementScope scope = new ManagementScope(@"\\localhost", conOpt);
             ObjectQuery query = new ObjectQuery("select AddressWidth from Win32_Processor");

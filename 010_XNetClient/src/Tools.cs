@@ -18,6 +18,7 @@ namespace XNetClient
         HSD = 0x8c,
         FD = 0x8d,
         SFD = 0x8e,
+        XNET_Reg_SYSPara = 0xf1,   //设备系统参数
         TX = 0xf0
     }
 
