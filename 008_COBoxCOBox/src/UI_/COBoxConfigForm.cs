@@ -256,8 +256,8 @@ namespace COBox.COBox配置程序.UI层
                     DeviceIdInfo devIdInfo = new DeviceIdInfo(
                         new UInt32[] { //主站
                             4,               
-                            0x852010F6,               
-                            0x00140001, 
+                            0x85134136,               
+                            0x00140401, 
                             0,
                             0});
                     COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus.AddDeviceWithCobIdPdoMapInfo(devIdInfo, 1, true);
@@ -297,8 +297,8 @@ namespace COBox.COBox配置程序.UI层
             DeviceIdInfo devIdInfo = new DeviceIdInfo(
                         new UInt32[] { //主站 
                             4,
-                            0x852010F6, //默认主站 ID
-                            0x00140001,
+                            0x85134136, //默认主站 ID
+                            0x00140401,
                             0,
                             0});
             COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus.AddDeviceWithCobIdPdoMapInfo(devIdInfo, 1, true);

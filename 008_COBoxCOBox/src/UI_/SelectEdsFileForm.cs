@@ -5,7 +5,7 @@ namespace COBox.COBox配置程序.UI层
     using System.Drawing;
     using System.IO;
     using System.Windows.Forms;
-    using COBox.COBox配置程序.数据层;
+    using global::COBox.COBox配置程序.数据层;
     using MultiLanguage;
 
     public class SelectEdsFileForm : Form

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using 日志操作;
 using MultiLanguage;
-using COBox.COBox配置程序.UI层.COBoxCfg;
+using static COBox.COBox配置程序.UI层.COBoxCfg;
 
 namespace COBox.COBox配置程序.业务层
 {
@@ -18,7 +18,7 @@ namespace COBox.COBox配置程序.业务层
             _head.CopyToArray(ContentRequest, 0, FileHead_Request.HeadLen);
             _content.CopyToArray(ContentRequest, FileHead_Request.HeadLen, _content.ContentLen);
 
-            COBox.Instance.XNet_Comm.WriteStreamObject(1, (uint)_head.SOType, _conformBuf, _ctrlWordBuf, ContentRequest);//sdo
+            COBox.Instance.XNet_Comm.WriteStreamObject(1, (uint)_head.SOType, _conformBuf, _ctrlWordBuf, ContentRequest, "");//sdo
 
             byte[] _confirmBuf = new byte[32];
 
@@ -44,7 +44,7 @@ namespace COBox.COBox配置程序.业务层
             _head.CopyToArray(ContentRequest, 0, FileHead_Request.HeadLen);
             _content.CopyToArray(ContentRequest, FileHead_Request.HeadLen, _content.ContentLen);
             _exInfo.CopyToArray(ContentRequest, FileHead_Request.HeadLen + _content.ContentLen, _exInfo.ExInfosLen);
-            COBox.Instance.XNet_Comm.WriteStreamObject(1, (uint)_head.SOType, _conformBuf, _ctrlWordBuf, ContentRequest);//sdo
+            COBox.Instance.XNet_Comm.WriteStreamObject(1, (uint)_head.SOType, _conformBuf, _ctrlWordBuf, ContentRequest, "");//sdo
         }
 
         public FileContent_Ack ReadSO(FileHead_Request _head, FileContent_Request _content)

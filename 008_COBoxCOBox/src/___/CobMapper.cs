@@ -6,7 +6,7 @@ using UNOLib;
 using 日志操作;
 using MultiLanguage;
 using COBox.COBox配置程序.数据层;
-using COBox.COBox配置程序.UI层.COBoxCfg;
+using static COBox.COBox配置程序.UI层.COBoxCfg;
 using System.Windows.Forms;
 using COBox.COBox配置程序.UI层.EdsCfgBin;
 using COBox.ScanDevices;

@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using COBox.COBox配置程序.数据层;
-using COBox.COBox配置程序.UI层.COBoxCfg;
+using static COBox.COBox配置程序.UI层.COBoxCfg;
 
 namespace COBox.COBox配置程序.业务层
 {

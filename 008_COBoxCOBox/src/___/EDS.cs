@@ -13,6 +13,15 @@ namespace COBox.COBox配置程序.数据层
     public class EDS
     {
         public const int MaxBytesPerPdo = 8;
+        #region 对象数据类型（EDS中的DataType）
+        public const UInt16 DATATYPE_BOOLEAN = 0x0001;
+        public const UInt16 DATATYPE_INTEGER8 = 0x0002;
+        public const UInt16 DATATYPE_INTEGER16 = 0x0003;
+        public const UInt16 DATATYPE_INTEGER32 = 0x0004;
+        public const UInt16 DATATYPE_UNSIGNED8 = 0x0005;
+        public const UInt16 DATATYPE_UNSIGNED16 = 0x0006;
+        public const UInt16 DATATYPE_UNSIGNED32 = 0x0007;
+        #endregion
         #region 文件信息
         /// <summary>
         /// 带盘符完整eds文件路径
@@ -146,7 +155,7 @@ namespace COBox.COBox配置程序.数据层
             {
                 //eds路径
                 FullName = dialog.FileName;
-                string[] arr = dialog.FileName.Split('\\');
+                string[] arr = dialog.FileName.Split('\\', '/');
                 string tmpFileName = arr[arr.Length - 1];
                 FileName = tmpFileName.Split('.')[0];
 
@@ -205,7 +214,7 @@ namespace COBox.COBox配置程序.数据层
             // 加载设备数据：eds文件，
             //eds路径
             FullName = _edsPath;
-            string[] arr = _edsPath.Split('\\');
+            string[] arr = _edsPath.Split('\\', '/');
             string tmpFileName = arr[arr.Length - 1];
             FileName = tmpFileName.Split('.')[0];
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using COBox.COBox配置程序.UI层.COBoxCfg;
+using static COBox.COBox配置程序.UI层.COBoxCfg;
 using System.Windows.Forms;
 
 namespace COBox.COBox配置程序.数据层

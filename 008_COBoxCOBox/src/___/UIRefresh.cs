@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using COBox.COBox配置程序.数据层;
-using COBox.COBox配置程序.UI层.COBoxCfg;
+using static COBox.COBox配置程序.UI层.COBoxCfg;
 
 namespace COBox.COBox配置程序.业务层
 {

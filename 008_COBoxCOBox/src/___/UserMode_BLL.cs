@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using MultiLanguage;
 using COBox.COBox配置程序.数据层;
-using COBox.COBox配置程序.UI层.COBoxCfg;
+using static COBox.COBox配置程序.UI层.COBoxCfg;
 using XNetClient;
 using System.Net.Sockets;
 using XNetClient.Net;
