@@ -53,14 +53,28 @@ namespace CanControlAPI
     {
         public ProtectInfo ProtectInfo;
         public SlaveDevice() { }
-        public SlaveDevice(CanDevice dev) { }
+        public SlaveDevice(CanDevice dev)
+        {
+            NodeId = dev.NodeId;
+            DevInfo = dev.DevInfo;
+            IsMaster = dev.IsMaster;
+            MapLst = dev.MapLst;
+            CommLst = dev.CommLst;
+        }
     }
     public class MasterDevice : CanDevice
     {
         public MasterAddrMapInfo AddrMapInfo;
         public int SynPeriod;
         public MasterDevice() { }
-        public MasterDevice(CanDevice dev) { }
+        public MasterDevice(CanDevice dev)
+        {
+            NodeId = dev.NodeId;
+            DevInfo = dev.DevInfo;
+            IsMaster = dev.IsMaster;
+            MapLst = dev.MapLst;
+            CommLst = dev.CommLst;
+        }
     }
 
     /// <summary>
