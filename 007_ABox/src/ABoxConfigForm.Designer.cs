@@ -345,6 +345,7 @@ namespace ABox
             // imageList_ABoxMenuTreeView
             // 
             this.imageList_ABoxMenuTreeView.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList_ABoxMenuTreeView.ImageStream")));
+            for (int i = 0; i < 27; i++) this.imageList_ABoxMenuTreeView.Images.Add(new System.Drawing.Bitmap(16, 16));//图标：空白占位
             this.imageList_ABoxMenuTreeView.TransparentColor = System.Drawing.Color.White;
             this.imageList_ABoxMenuTreeView.Images.SetKeyName(0, "参数设置.png");
             this.imageList_ABoxMenuTreeView.Images.SetKeyName(1, "配置向导.png");
@@ -790,6 +791,7 @@ namespace ABox
             // imageListDataMonitoring
             // 
             this.imageListDataMonitoring.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListDataMonitoring.ImageStream")));
+            for (int i = 0; i < 5; i++) this.imageListDataMonitoring.Images.Add(new System.Drawing.Bitmap(16, 16));//图标：空白占位
             this.imageListDataMonitoring.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListDataMonitoring.Images.SetKeyName(0, "串口设置右.png");
             this.imageListDataMonitoring.Images.SetKeyName(1, "以太网口2.png");
