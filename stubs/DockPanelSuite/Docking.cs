@@ -26,9 +26,11 @@ namespace WeifenLuo.WinFormsUI.Docking
     /// <summary>A pane that is shown docked in a DockPanel.</summary>
     public class DockContent : Form
     {
+        /// <summary>The form the pane belongs to: the pane lives in the DockPanel, not in the MDI client.</summary>
+        public new Form MdiParent { get; set; }
+
         public void Show(DockPanel dockPanel)
         {
-            MdiParent = null;
             TopLevel = false;
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
             if (!dockPanel.Controls.Contains(this))

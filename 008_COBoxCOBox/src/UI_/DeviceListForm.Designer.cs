@@ -37,7 +37,7 @@ namespace COBox.COBox配置程序.UI层
             // 
             // imageListDeviceList
             // 
-            this.imageListDeviceList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListDeviceList.ImageStream")));
+            this.imageListDeviceList.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });    // 五个图标：空白占位
             this.imageListDeviceList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListDeviceList.Images.SetKeyName(0, "总线.png");
             this.imageListDeviceList.Images.SetKeyName(1, "主站.png");

@@ -79,7 +79,7 @@ namespace COBox.COBox配置程序.数据层
                 VendorEdsMap[dii.sub1].EDSMap.Add(_eds.GetProductName(), _eds);
 
 
-                string filename = COBoxMainInstance.XNetPublicPath + "\\modules\\COBox\\DeviceEds\\" + _eds.FileName + "_u";
+                string filename = Path.Combine(COBoxMainInstance.XNetPublicPath + "\\modules\\COBox\\DeviceEds\\", _eds.FileName + "_u");
                 while (File.Exists(filename + ".eds"))
                 {
                     filename += "#";

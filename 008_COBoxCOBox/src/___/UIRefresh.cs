@@ -94,7 +94,7 @@ namespace COBox.COBox配置程序.业务层
                     row.Visible = false;
                 }
                 row.Cells[0].Value = null;
-                row.Cells[0] = new DataGridViewTextBoxCell();
+                row.Cells.RemoveAt(0); row.Cells.Insert(0, new DataGridViewTextBoxCell());
                 row.Cells[0].Value = "";
 
                 row.Cells[2].Value = dev.UIName;
@@ -126,7 +126,7 @@ namespace COBox.COBox配置程序.业务层
                 row.Visible = false;
             }
             row.Cells[0].Value = null;
-            row.Cells[0] = new DataGridViewTextBoxCell();
+            row.Cells.RemoveAt(0); row.Cells.Insert(0, new DataGridViewTextBoxCell());
             row.Cells[0].Value = "";
 
             row.Cells[1].Value = imgList.Images[2];
@@ -553,7 +553,7 @@ namespace COBox.COBox配置程序.业务层
                 dgvR.Rows[rowIndex].ContextMenuStrip = COBoxMainInstance.ObjLinkFormInstance.contextMenuStripRightClickPdo;
                 dgvR.Rows[rowIndex].DefaultCellStyle.BackColor = Color.LightGray;
                 dgvR.Rows[rowIndex].Cells[0].Value = null;
-                dgvR.Rows[rowIndex].Cells[0] = new DataGridViewCheckBoxCell();
+                dgvR.Rows[rowIndex].Cells.RemoveAt(0); dgvR.Rows[rowIndex].Cells.Insert(0, new DataGridViewCheckBoxCell());
                 ((DataGridViewCheckBoxCell)dgvR.Rows[rowIndex].Cells[0]).TrueValue = true;
                 ((DataGridViewCheckBoxCell)dgvR.Rows[rowIndex].Cells[0]).FalseValue = false;
                 if (dic.ContainsKey(id))
@@ -589,7 +589,7 @@ namespace COBox.COBox配置程序.业务层
                     int index = dgvR.Rows.Add();
                     objsize = devChanged.Eds.GetObjByteSize(objInDic);
                     dgvR.Rows[index].Cells[0].Value = null;
-                    dgvR.Rows[index].Cells[0] = new DataGridViewTextBoxCell();
+                    dgvR.Rows[index].Cells.RemoveAt(0); dgvR.Rows[index].Cells.Insert(0, new DataGridViewTextBoxCell());
                     dgvR.Rows[index].Cells[0].Value = "";
                     dgvR.Rows[index].Cells[1].Value = "";
                     dgvR.Rows[index].Cells[2].Value = "  " + objInDic.Name.Substring(1, 4);
@@ -610,7 +610,7 @@ namespace COBox.COBox配置程序.业务层
                 dgvT.Rows[rowIndex].ContextMenuStrip = COBoxMainInstance.ObjLinkFormInstance.contextMenuStripRightClickPdo;
                 dgvT.Rows[rowIndex].DefaultCellStyle.BackColor = Color.LightGray;
                 dgvT.Rows[rowIndex].Cells[0].Value = null;
-                dgvT.Rows[rowIndex].Cells[0] = new DataGridViewCheckBoxCell();
+                dgvT.Rows[rowIndex].Cells.RemoveAt(0); dgvT.Rows[rowIndex].Cells.Insert(0, new DataGridViewCheckBoxCell());
                 ((DataGridViewCheckBoxCell)dgvT.Rows[rowIndex].Cells[0]).TrueValue = true;
                 ((DataGridViewCheckBoxCell)dgvT.Rows[rowIndex].Cells[0]).FalseValue = false;
                 if (dic.ContainsKey(id))
@@ -646,7 +646,7 @@ namespace COBox.COBox配置程序.业务层
                     int index = dgvT.Rows.Add();
                     objsize = devChanged.Eds.GetObjByteSize(objInDic);
                     dgvT.Rows[index].Cells[0].Value = null;
-                    dgvT.Rows[index].Cells[0] = new DataGridViewTextBoxCell();
+                    dgvT.Rows[index].Cells.RemoveAt(0); dgvT.Rows[index].Cells.Insert(0, new DataGridViewTextBoxCell());
                     dgvT.Rows[index].Cells[0].Value = "";
                     dgvT.Rows[index].Cells[1].Value = "";
                     dgvT.Rows[index].Cells[2].Value = "  " + objInDic.Name.Substring(1, 4);

@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using COBox.COBox配置程序.UI层;
+using I_Mdls;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs COBox in the test process as its host does: a Windows common folder of its own holding the EDS
+    /// library (laid out by the scripts beside the binaries), the module with a host window, then the main window.
+    /// A timer on the UI thread answers what the code shows modally: message boxes (OK, text kept in Messages),
+    /// file dialogs (FileToChoose) and the code's own dialogs (AnswerDialog).
+    /// </summary>
+    static class COBoxSession
+    {
+        public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+        public static string CommonFolder;
+        public static string EdsLibrary { get { return CommonFolder + "/\\XINJE\\XNET\\modules\\COBox\\DeviceEds\\"; } }
+        public static readonly List<string> Messages = new List<string>();
+        /// <summary>Exceptions that reached the UI thread's message loop.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+        public static string FileToChoose;
+        public static Action<Form> AnswerDialog;
+        public static Form Host;
+        private static readonly HashSet<Form> answered = new HashSet<Form>();
+        private static System.Windows.Forms.Timer answerer;
+
+        public static COBoxConfigForm Open(WorkMode mode)
+        {
+            CommonFolder = Path.Combine(Path.GetTempPath(), "cobox-test-" + Guid.NewGuid().ToString("N"));
+            Run("bash", "\"" + Path.Combine(Bin, "WindowsCommonFolder.sh") + "\" \"" + CommonFolder + "\"");
+            Run("bash", "\"" + Path.Combine(Bin, "COBoxEdsLibrary.sh") + "\" \"" + CommonFolder + "\"");
+            Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", CommonFolder);
+            Messages.Clear();
+            Errors.Clear();
+            AnswerDialog = null;
+            if (answerer == null)
+            {
+                Application.ThreadException += (sender, e) => Errors.Add(e.Exception);
+                answerer = new System.Windows.Forms.Timer { Interval = 50 };
+                answerer.Tick += Answer;
+                answerer.Start();
+            }
+            Host = new Form();
+            var module = new COBox.COBox(Bin) { MainFormInstance = Host, ScalingInX = 1 };
+            var form = new COBoxConfigForm(mode);
+            form.Show();
+            Pump(300);
+            if (Errors.Count > 0)
+            {
+                throw new AggregateException(Errors);
+            }
+            return form;
+        }
+
+        public static void Close(COBoxConfigForm form)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal == false && f.TopLevel).ToList())
+            {
+                f.Close();
+            }
+            form.Close();
+            Pump(100);
+            Host.Dispose();
+            Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", null);
+            Run("rm", "-rf \"" + CommonFolder + "\"");
+        }
+
+        /// <summary>Lets the UI thread work for a while (events, BeginInvoke, timers).</summary>
+        public static void Pump(int milliseconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static bool WaitFor(Func<bool> done, int milliseconds = 10000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Pump(20);
+            }
+            return done();
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Calls an event handler of a form, as a click on its control does.</summary>
+        public static void Click(object form, string handler, EventArgs e = null)
+        {
+            MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            ParameterInfo[] parameters = method.GetParameters();
+            method.Invoke(form, new object[] { form, e ?? (parameters[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null) });
+        }
+
+        public static T OpenForm<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().Last();
+        }
+
+        private static void Answer(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!f.Visible || answered.Contains(f))
+                {
+                    continue;
+                }
+                string type = f.GetType().Name;
+                if (type == "MessageBoxForm")
+                {
+                    answered.Add(f);
+                    Messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                    f.Controls.OfType<Button>().First().PerformClick();
+                }
+                else if (type == "DialogForm")
+                {
+                    answered.Add(f);
+                    f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = FileToChoose;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                }
+                else if (f.Modal && AnswerDialog != null)
+                {
+                    answered.Add(f);
+                    AnswerDialog(f);
+                }
+            }
+        }
+
+        private static void Run(string file, string arguments)
+        {
+            Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardError = true });
+            string error = process.StandardError.ReadToEnd();
+            process.WaitForExit();
+            if (process.ExitCode != 0)
+            {
+                throw new Exception(file + " " + arguments + ": " + error);
+            }
+        }
+    }
+}
