@@ -292,6 +292,23 @@ namespace ABox
         public ABoxConfigForm()
         {
             InitializeComponent();
+            NameNodesFromTag(MenuTreeView.Nodes);
+            NameNodesFromTag(treeViewDataMonitoring.Nodes);
+        }
+        /// <summary>
+        /// Mono读取资源中的TreeNode时不还原Name：资源把节点名同时存于Tag，这里还原
+        /// </summary>
+        private static void NameNodesFromTag(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Tag is string name)
+                {
+                    node.Name = name;
+                    node.Tag = null;
+                }
+                NameNodesFromTag(node.Nodes);
+            }
         }
         /// <summary>
         /// 界面加载
