@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using COBox.COBox配置程序.数据层;
 using COBox.COBox配置程序.UI层;
 using I_Mdls;
 
@@ -104,6 +105,29 @@ namespace Tests
             MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
             ParameterInfo[] parameters = method.GetParameters();
             method.Invoke(form, new object[] { form, e ?? (parameters[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null) });
+        }
+
+        /// <summary>Adds the demo slave from the EDS library, as the add-device window does.</summary>
+        public static Device AddSlave(COBoxConfigForm form, byte nodeId, string name)
+        {
+            Click(form, "toolStripButtonAddDevice_Click");
+            SelectEdsFileForm select = COBoxCfg.COBoxMainInstance.SelectEdsFileFormInstance;
+            TreeView tree = Find<TreeView>(select, "treeViewEDS");
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "IO Demo Module");
+            Find<NumericUpDown>(select, "numericUpDownNodeId").Value = nodeId;
+            Find<TextBox>(select, "textBoxDeviceName").Text = name;
+            Find<Button>(select, "buttonEnsure").PerformClick();
+            select.Close();
+            return COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus.Devices[nodeId];
+        }
+
+        /// <summary>Runs a command of the device list's context menu on the row of a device.</summary>
+        public static void DeviceMenu(string handler, Device device)
+        {
+            DeviceListForm list = COBoxCfg.COBoxMainInstance.DeviceListFormInstance;
+            list.dataGridViewDeviceList.ClearSelection();
+            list.dataGridViewDeviceList.Rows.Cast<DataGridViewRow>().Single(r => r.Tag == device).Selected = true;
+            Click(list, handler);
         }
 
         public static T OpenForm<T>() where T : Form
