@@ -103,5 +103,60 @@ namespace Tests
                 Close(form);
             }
         }
+
+        [Fact]
+        public void PdosAreLinkedMappedAndTheirTransmissionIsSet()
+        {
+            COBoxConfigForm form = Open(WorkMode.EditMode);
+            try
+            {
+                CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
+                ObjLinkForm link = COBoxCfg.COBoxMainInstance.ObjLinkFormInstance;
+                Device master = bus.Devices[1];
+                Device slave = AddSlave(form, 2, "IO");
+                link.comboBoxDeviceList_B.Text = slave.UIName;
+
+                // the slave's TPDO1 (its two inputs) goes to the master's first free RPDO objects
+                Click(link, "dataGridViewTpdoObjsB_CellContentClick", new DataGridViewCellEventArgs(0, 0));
+                Assert.Equal(0x182u, master.Eds.GetCobId("[1400]", 1));
+                Assert.Equal(2, bus.CobIdPdoMaps[0x182].Count);
+                Assert.Equal("[2] [1800] Input1 ", link.dataGridViewRpdoObjsA.Rows[0].Cells[4].Value);
+                Assert.Equal("[2] [1800] Input2 ", link.dataGridViewRpdoObjsA.Rows[1].Cells[4].Value);
+                Assert.Equal(true, link.dataGridViewTpdoObjsB.Rows[0].Cells[0].Value);
+                Assert.Equal("D1000 - 1000", master.GetRpdoRegRange());
+
+                // the slave's RPDO1 maps its first analogue output too
+                Find<TabControl>(link, "tabControlPdo_B").SelectedIndex = 1;
+                link.dataGridViewRpdoObjsB.Rows[0].Selected = true;
+                Click(link, "添加对象ToolStripMenuItem_Click");
+                ObjMapForm map = COBoxCfg.COBoxMainInstance.ObjMapFormInstance;
+                map.dataGridViewDeviceObjs.ClearSelection();
+                map.dataGridViewDeviceObjs.Rows[2].Selected = true;
+                Find<Button>(map, "buttonAddMapPdo").PerformClick();
+                Assert.Equal("0x64110110", slave.Eds.GetKeyValue("[1600sub3]", "DefaultValue"));
+                Assert.Equal("3", slave.Eds.GetKeyValue("[1600sub0]", "DefaultValue"));
+                Find<Button>(map, "buttonEnsure").PerformClick();
+
+                // transmission type, inhibit time and event timer of the linked TPDO
+                Find<TabControl>(link, "tabControlPdo_B").SelectedIndex = 0;
+                link.dataGridViewTpdoObjsB.ClearSelection();
+                link.dataGridViewTpdoObjsB.Rows[0].Selected = true;
+                Click(link, "pDO属性ToolStripMenuItem_Click");
+                PdoConfigForm properties = OpenForm<PdoConfigForm>();
+                ComboBox transmission = Find<ComboBox>(properties, "comboBoxTransmissionTypeB");
+                transmission.Text = (string)transmission.Items[1];
+                Find<NumericUpDown>(properties, "numericUpDownInhibitTimeB").Value = 5;
+                Find<NumericUpDown>(properties, "numericUpDownEventTimerB").Value = 100;
+                Find<Button>(properties, "buttonEnsure").PerformClick();
+                Assert.Equal("1", slave.Eds.GetPDOTransmissionType("[1800]"));
+                Assert.Equal("50", slave.Eds.GetPDOInhibitTime("[1800]"));
+                Assert.Equal("100", slave.Eds.GetPDOEventTime("[1800]"));
+                Assert.Empty(Errors);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
     }
 }
