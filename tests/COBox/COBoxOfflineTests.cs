@@ -158,5 +158,37 @@ namespace Tests
                 Close(form);
             }
         }
+
+        [Fact]
+        public void ProjectIsSavedToACocfgFileAndOpenedAgain()
+        {
+            COBoxConfigForm form = Open(WorkMode.EditMode);
+            try
+            {
+                CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
+                ObjLinkForm link = COBoxCfg.COBoxMainInstance.ObjLinkFormInstance;
+                Device slave = AddSlave(form, 3, "IO");
+                link.comboBoxDeviceList_B.Text = slave.UIName;
+                Click(link, "dataGridViewTpdoObjsB_CellContentClick", new DataGridViewCellEventArgs(0, 0));
+
+                FileToChoose = Path.Combine(CommonFolder, "network.cocfg");
+                Click(form, "保存SToolStripMenuItem_Click");
+                Assert.True(File.Exists(FileToChoose));
+                Click(form, "toolStripButtonDelAllDevice_Click");
+                Assert.Single(bus.Devices);
+
+                Click(form, "打开OToolStripMenuItem_Click");
+                Assert.Equal("IO", bus.Devices[3].CustomName);
+                Assert.Equal(0x183u, bus.Devices[1].Eds.GetCobId("[1400]", 1));
+                Assert.Equal(2, bus.CobIdPdoMaps[0x183].Count);
+                Assert.Equal("[3] [1800] Input1 ", link.dataGridViewRpdoObjsA.Rows[0].Cells[4].Value);
+                Assert.Equal("[3] IO", COBoxCfg.COBoxMainInstance.DeviceListFormInstance.dataGridViewDeviceList.Rows[2].Cells[2].Value);
+                Assert.Empty(Errors);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
     }
 }
