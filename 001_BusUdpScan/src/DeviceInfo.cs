@@ -19,6 +19,7 @@ namespace Bus_UdpScan
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal DeviceInfo(byte[] _id, byte[] _ip, byte[] _name, byte[] _type, byte[] _serial, byte[] _model)
 		{
+			UdpScan.Join(this, new XNetClient.DeviceInfo(_id, _ip, _name, _type, _serial, _model));
 		}
 	}
 }

@@ -9,6 +9,7 @@ namespace Bus_UdpScan
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal NetAdapterInfo(string _name, string _ip, byte[] _mac)
         {
+            UdpScan.Join(this, new XNetClient.NetAdapterInfo(_name, _ip, _mac));
         }
     }
 }

@@ -26,7 +26,7 @@ namespace MelteTor.UpdateProgress.PLCUpdate
         private E_CommMode _commMode;
 
         private static Action<string> m_showLog;
-        private static Action<int> m_setPgValueMax;
+        protected static Action<int> m_setPgValueMax;
         private static Action<int> m_reportPgValue;
 
         #region Public
@@ -42,14 +42,14 @@ namespace MelteTor.UpdateProgress.PLCUpdate
             PLCUpdateProgress.m_reportPgValue = reportPgValue;
         }
 
-        private void PrintNormalStr(string str)
+        protected void PrintNormalStr(string str)
         {
             if (m_showLog == null)
                 return;
             m_showLog(str);
         }
 
-        private void ReportPgValue(int value)
+        protected void ReportPgValue(int value)
         {
             if (m_reportPgValue != null)
                 m_reportPgValue(value);
@@ -229,7 +229,7 @@ namespace MelteTor.UpdateProgress.PLCUpdate
             return Check(receivedBuffer, out detailInfo);
         }
 
-        private UpdateErr FlashAuthent()
+        protected UpdateErr FlashAuthent()
         {
             if (_commMode == E_CommMode.Eth)
                 _protocol.ReadTimeOut = 0;
@@ -306,7 +306,7 @@ namespace MelteTor.UpdateProgress.PLCUpdate
             }
             return UpdateErr.Success;
         }
-        private UpdateErr EraseSecFlash(uint eraseSecStartAddr, uint eraseSecLen)
+        protected UpdateErr EraseSecFlash(uint eraseSecStartAddr, uint eraseSecLen)
         {
             UpdateErr result = FlashAuthent();
             _protocol.ReadTimeOut = 30000;
@@ -400,7 +400,7 @@ namespace MelteTor.UpdateProgress.PLCUpdate
             }
             return UpdateErr.Success;
         }
-        private UpdateErr WritePackData(uint writeAddr, byte[] packBuf)
+        protected UpdateErr WritePackData(uint writeAddr, byte[] packBuf)
         {
             UpdateErr result = UpdateErr.Success;
             _protocol.ReadTimeOut = 5000;
@@ -505,7 +505,7 @@ namespace MelteTor.UpdateProgress.PLCUpdate
 
             return UpdateErr.Success;
         }
-        private UpdateErr EOT()
+        protected UpdateErr EOT()
         {
             UpdateErr result = UpdateErr.Success;
             _protocol.ReadTimeOut = 10000;

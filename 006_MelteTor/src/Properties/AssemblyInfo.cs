@@ -1,0 +1,5 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly: AssemblyTitle("MelteTor")]
+[assembly: InternalsVisibleTo("Tests")]
