@@ -17,6 +17,7 @@ namespace ABox
 
         private void timerClose_Tick(object sender, EventArgs e)
         {
+            foreach (Form f in OwnedForms) f.Close();//Mono下关闭本窗口不会关闭其信息框
             Close();
         }
 
