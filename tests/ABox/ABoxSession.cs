@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using ABox;
+using XNetClient;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs ABox in the test process as its host does: a Windows common folder of its own (laid out by the script
+    /// beside the binaries), the module with a host window, its button (XNet starts the X-Net stand-in, whose ABox
+    /// answers), the link form. A timer on the UI thread answers what the code shows modally: message boxes (OK,
+    /// text kept in Messages) and file dialogs (FileToChoose).
+    /// </summary>
+    static class ABoxSession
+    {
+        /// <summary>The ABox of XNetDevices.txt (Ethernet, password 12345678)</summary>
+        public const string Id = "0010020030a0b0004";
+        public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+        public static string CommonFolder;
+        public static readonly List<string> Messages = new List<string>();
+        public static readonly List<Exception> Errors = new List<Exception>();
+        public static string FileToChoose;
+        public static Form Host;
+        public static ABox.ABox Module;
+        private static readonly HashSet<Form> answered = new HashSet<Form>();
+        private static System.Windows.Forms.Timer answerer;
+
+        /// <summary>Starts the module as the host does and clicks its button: the link form.</summary>
+        public static ABoxLinkForm Start()
+        {
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            XNetServerFixture.StopServer();
+            CommonFolder = Path.Combine(Path.GetTempPath(), "abox-test-" + Guid.NewGuid().ToString("N"));
+            Run("bash", "\"" + Path.Combine(Bin, "WindowsCommonFolder.sh") + "\" \"" + CommonFolder + "\"");
+            Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", CommonFolder);
+            // the module loads its image as dllPath + "image\ABox.ico"
+            File.Copy(Path.Combine(Bin, "image", "ABox.ico"), Bin + "image\\ABox.ico", true);
+            Messages.Clear();
+            Errors.Clear();
+            if (answerer == null)
+            {
+                Application.ThreadException += (sender, e) => Errors.Add(e.Exception);
+                answerer = new System.Windows.Forms.Timer { Interval = 50 };
+                answerer.Tick += Answer;
+                answerer.Start();
+            }
+            Host = new Form();
+            Host.Show();
+            Module = new ABox.ABox(Bin) { MainFormInstance = Host };
+            Module.button_Click(null, EventArgs.Empty);
+            Pump(200);
+            return Module.ABoxLinkFormInstance;
+        }
+
+        /// <summary>Links as a user does in the link form: the config window, or null.</summary>
+        public static ABoxConfigForm Link(bool remote, string id, string password = "")
+        {
+            ABoxLinkForm link = Module.ABoxLinkFormInstance;
+            Find<RadioButton>(link, remote ? "radioButtonRemote" : "radioButtonEth").Checked = true;
+            Find<TextBox>(link, "textBoxID").Text = id;
+            Find<TextBox>(link, "textBoxPassword").Text = password;
+            Click(link, "buttonLink_Click");
+            Pump(300);
+            return Application.OpenForms.OfType<ABoxConfigForm>().FirstOrDefault(f => f.Visible);
+        }
+
+        /// <summary>Closes every window (answering the config window's question), the client and the stand-in.</summary>
+        public static void Stop()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Host).ToList())
+            {
+                f.Close();
+                Pump(100);
+            }
+            Host.Dispose();
+            Module.XNet_Comm.CloseXNet();
+            XNetServerFixture.StopServer();
+            Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", null);
+            Run("rm", "-rf \"" + CommonFolder + "\"");
+        }
+
+        /// <summary>A client of the box of its own, found on Ethernet.</summary>
+        public static XNet Box()
+        {
+            XNet xnet = new XNet();
+            xnet.FindDevice(9, Id);
+            return xnet;
+        }
+
+        /// <summary>The box's configuration as it holds it now.</summary>
+        public static XmlDocument BoxConfig()
+        {
+            XNet xnet = Box();
+            try
+            {
+                XmlDocument config = new XmlDocument();
+                config.LoadXml(Encoding.UTF8.GetString(xnet.ReadConfig(6, 0)).TrimEnd('\0'));
+                return config;
+            }
+            finally
+            {
+                xnet.CloseXNet();
+            }
+        }
+
+        /// <summary>Changes the box's configuration: each pair is a path below Config and its new text.</summary>
+        public static void SetBoxConfig(params string[] pathsAndTexts)
+        {
+            XmlDocument config = BoxConfig();
+            for (int i = 0; i < pathsAndTexts.Length; i += 2)
+            {
+                config.SelectSingleNode("Config/" + pathsAndTexts[i]).InnerText = pathsAndTexts[i + 1];
+            }
+            XNet xnet = Box();
+            try
+            {
+                byte[] data = Encoding.UTF8.GetBytes(config.OuterXml);
+                xnet.WriteConfig(6, 0, data, data.Length);
+            }
+            finally
+            {
+                xnet.CloseXNet();
+            }
+        }
+
+        public static string Text(XmlDocument config, string path)
+        {
+            return config.SelectSingleNode("Config/" + path).InnerText;
+        }
+
+        /// <summary>Lets the UI thread work for a while (events, BeginInvoke, timers).</summary>
+        public static void Pump(int milliseconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Calls an event handler of a form, as a click on its control does.</summary>
+        public static void Click(object form, string handler)
+        {
+            MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            method.Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        private static void Answer(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!f.Visible || answered.Contains(f))
+                {
+                    continue;
+                }
+                string type = f.GetType().Name;
+                if (type == "MessageBoxForm")
+                {
+                    answered.Add(f);
+                    Messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                    f.Controls.OfType<Button>().First().PerformClick();
+                }
+                else if (type == "DialogForm")
+                {
+                    answered.Add(f);
+                    f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = FileToChoose;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                }
+            }
+        }
+
+        private static void Run(string file, string arguments)
+        {
+            Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardError = true });
+            string error = process.StandardError.ReadToEnd();
+            process.WaitForExit();
+            if (process.ExitCode != 0)
+            {
+                throw new Exception(file + " " + arguments + ": " + error);
+            }
+        }
+    }
+}
