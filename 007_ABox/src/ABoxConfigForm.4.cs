@@ -593,6 +593,7 @@ namespace ABox
         /// <param name="e">按钮</param>
         private void buttonEnableConfig_Click(object sender, EventArgs e)
         {
+            bool writing = false;//写入ABox后的异常来自ABox重启断网，之前的为配置错误
             try
             {
                 if (IsRomote)
@@ -618,14 +619,20 @@ namespace ABox
                 }
 
                 //写到ABox上
+                writing = true;
                 WriteConfig(tmpXmlCfgInfo);
 
 
 
                 SendABoxConfigCmd("ConfigEnable");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (!writing)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
                 //ABox断网，提示
                 MessageBox.Show(Language.GetString("成功。", "Success."));
                 PartClose = true;
