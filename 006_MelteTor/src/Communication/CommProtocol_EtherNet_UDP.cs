@@ -78,7 +78,16 @@ namespace MelteTor.Communication
             int n = 0;
             while (n < count)
             {
-                int len = this._socket.Receive(this._recvBuffer);
+                int len;
+                try
+                {
+                    len = this._socket.Receive(this._recvBuffer);
+                }
+                catch (SocketException se) when (se.SocketErrorCode == SocketError.WouldBlock)
+                {
+                    // Mono 报告超时为 WouldBlock
+                    throw new SocketException((int)SocketError.TimedOut);
+                }
                 if (len == 0)
                 {
                     break;
