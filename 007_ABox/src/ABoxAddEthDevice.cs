@@ -29,11 +29,17 @@ namespace ABox
             dataMonitor = _dataMonitor;
             labelInterface = new Label();
             comboBoxCommuProtocol = new ComboBox();
+            comboBoxCommuProtocol.Name = "comboBoxCommuProtocol";
             textBoxDeviceName = new TextBox();
+            textBoxDeviceName.Name = "textBoxDeviceName";
             ipTextBoxDevice = new IPTextBox();
+            ipTextBoxDevice.Name = "ipTextBoxDevice";
             numericUpDownPort = new NumericUpDown();
+            numericUpDownPort.Name = "numericUpDownPort";
             numericUpDownStation = new NumericUpDown();
+            numericUpDownStation.Name = "numericUpDownStation";
             numericUpDownLinkFlag = new NumericUpDown();
+            numericUpDownLinkFlag.Name = "numericUpDownLinkFlag";
             comboBoxCommuProtocol.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBoxCommuProtocol.Items.AddRange(CBusInfoFile.GetCommuProtocolList("Ethernet").ToArray());
             if (comboBoxCommuProtocol.Items.Count > 0)

@@ -27,8 +27,11 @@ namespace ABox
             labelInterface = new Label();
             labellabelCommuProtocol = new Label();
             textBoxDeviceName = new TextBox();
+            textBoxDeviceName.Name = "textBoxDeviceName";
             numericUpDownStation = new NumericUpDown();
+            numericUpDownStation.Name = "numericUpDownStation";
             numericUpDownLinkFlag = new NumericUpDown();
+            numericUpDownLinkFlag.Name = "numericUpDownLinkFlag";
             numericUpDownStation.Minimum = 1;
             numericUpDownStation.Maximum = 247;
             numericUpDownLinkFlag.Maximum = 9999;
@@ -136,7 +139,7 @@ namespace ABox
             _form.FormBorderStyle = FormBorderStyle.FixedDialog;
             _form.MaximizeBox = false;
             _form.MinimizeBox = false;
-            _form.StartPosition = FormStartPosition.CenterParent;
+            _form.StartPosition = FormStartPosition.CenterScreen;
             _form.Text = _title;
         }
 

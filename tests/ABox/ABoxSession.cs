@@ -41,6 +41,7 @@ namespace Tests
             XNetServerFixture.StopServer();
             CommonFolder = Path.Combine(Path.GetTempPath(), "abox-test-" + Guid.NewGuid().ToString("N"));
             Run("bash", "\"" + Path.Combine(Bin, "WindowsCommonFolder.sh") + "\" \"" + CommonFolder + "\"");
+            Run("bash", "\"" + Path.Combine(Bin, "ABoxBusInfo.sh") + "\" \"" + CommonFolder + "\"");
             Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", CommonFolder);
             // the module loads its image as dllPath + "image\ABox.ico"
             File.Copy(Path.Combine(Bin, "image", "ABox.ico"), Bin + "image\\ABox.ico", true);
@@ -154,10 +155,22 @@ namespace Tests
         }
 
         /// <summary>Calls an event handler of a form, as a click on its control does.</summary>
-        public static void Click(object form, string handler)
+        public static void Click(object form, string handler, EventArgs e = null)
         {
             MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            method.Invoke(form, new object[] { form, EventArgs.Empty });
+            method.Invoke(form, new object[] { form, e ?? EventArgs.Empty });
+        }
+
+        /// <summary>Clicks a node of a tree view, as the user does.</summary>
+        public static void ClickNode(Form form, string handler, TreeNode node)
+        {
+            Click(form, handler, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+        }
+
+        /// <summary>The last window of a type that the code opened.</summary>
+        public static T OpenForm<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().Last();
         }
 
         private static void Answer(object sender, EventArgs e)
