@@ -60,7 +60,7 @@ namespace ABox
             finishPackages = 0;//清空
 
             String _fileStr = "";
-            String[] split = filePath.Split(new Char[] { '\\' });
+            String[] split = filePath.Split(new Char[] { '\\', '/' });
             _fileStr = (split[(split.Length - 1)].Split(new Char[] { '.' }))[0];
 
             //发送和接收缓存
@@ -189,13 +189,13 @@ namespace ABox
             }
             string value = sb.ToString();
             string md5filePath = "";
-            string[] split = filePath.Split(new Char[] { '\\' });
+            string[] split = filePath.Split(new Char[] { '\\', '/' });
             for (int i = 0; i < split.Length - 1; i++)
             {
                 md5filePath += split[i];
-                if (i != split.Length - 2) md5filePath += "\\";
+                if (i != split.Length - 2) md5filePath += Path.DirectorySeparatorChar;
             }
-            string fileV = File.ReadAllText(md5filePath + "\\md5.info");
+            string fileV = File.ReadAllText(md5filePath + Path.DirectorySeparatorChar + "md5.info");
             if (fileV == value) { return true; }
             else return false;
         }

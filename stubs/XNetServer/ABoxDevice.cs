@@ -7,10 +7,24 @@
 //   1.0.23) and as stream object class 1 number 1 (later firmware), both the same document;
 // - commands, written as config file type 6 too: <ABoxCmd>ConfigEnable</ABoxCmd> (restart: the written
 //   configuration takes effect, its RemoteCfg/Password becomes the password of the remote link),
-//   DataMonitorEnable (the data-monitoring commands take effect), ABoxInitial (factory reset: the configuration
-//   and password of the start), VirtualSerialEnable, VPNEnable.
+//   DataMonitorEnable (the data-monitoring commands take effect; virtual serial ports and VPN off), ABoxInitial
+//   (factory reset: the configuration and password of the start), VirtualSerialEnable, VPNEnable;
+// - its services behind the frp server, which it stands in for too: on 127.0.0.1:7000 a connection from the frpc
+//   stand-in (stubs/ABox/frpc.c) names a service "<ID in hex>_<service> <password>" and then talks to it:
+//   download (history log: "D" → 1024-byte packets, the first with the total length at bytes 8..11, 1000 bytes of
+//   data from byte 24, the last starting "END" with its length at bytes 4..7; firmware: "U2", "NME" + name, data
+//   packets, each answered "OK_", then "OK_" or "ERR"; a name ending in a version x_y_z (e.g. ABox_1_0_26, the
+//   file name up to its first '.') becomes the software version), ttyS0 / ttyS1 (the serial ports, while
+//   VirtualSerialEnable: they send back what they get) and VPN (while VPNEnable: it sends the VPN's gate and mask
+//   and keeps the session). Its history log is a CSV of what it did.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml;
 
 namespace XNetServer
@@ -25,6 +39,12 @@ namespace XNetServer
         XmlDocument config;
         /// <summary>Password of the data file, restored by the factory reset</summary>
         string factoryPassword;
+        /// <summary>Port of the frp server stand-in</summary>
+        const int FrpServerPort = 7000;
+        /// <summary>History log: one CSV line per thing done</summary>
+        readonly List<string> log = new List<string>();
+        bool virtualSerialEnabled;
+        bool vpnEnabled;
 
         public override void Loaded()
         {
@@ -37,6 +57,15 @@ namespace XNetServer
             base.WriteRegisters(SysParaRegisters, 0, sysPara);
             factoryPassword = Password;
             FactoryReset();
+            Log("Power on");
+            Thread server = new Thread(FrpServer);
+            server.IsBackground = true;
+            server.Start();
+        }
+
+        void Log(string text)
+        {
+            lock (log) log.Add(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "," + text);
         }
 
         void FactoryReset()
@@ -90,23 +119,186 @@ namespace XNetServer
         byte Command(string command)
         {
             Console.WriteLine("ABox " + Id + ": " + command);
+            Log(command);
             switch (command)
             {
                 case "ConfigEnable":
                     Password = config.SelectSingleNode("Config/RemoteCfg/Password").InnerText;
                     return 0;
                 case "DataMonitorEnable":
+                    virtualSerialEnabled = false;
+                    vpnEnabled = false;
                     Console.WriteLine("ABox " + Id + ": monitoring " + config.SelectSingleNode("Config/ABoxInfo/DataMonitor/CommandNum").InnerText + " commands");
                     return 0;
                 case "ABoxInitial":
                     FactoryReset();
                     return 0;
                 case "VirtualSerialEnable":
+                    virtualSerialEnabled = true;
+                    return 0;
                 case "VPNEnable":
+                    vpnEnabled = true;
                     return 0;
                 default:
                     return 1;
             }
+        }
+
+        /// <summary>The frp server with the box's services behind it</summary>
+        void FrpServer()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, FrpServerPort);
+            try
+            {
+                listener.Start();
+            }
+            catch (SocketException ex)
+            {
+                Console.Error.WriteLine("ABox " + Id + ": no frp server on 127.0.0.1:" + FrpServerPort + ": " + ex.Message);
+                return;
+            }
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                Thread thread = new Thread(() => Serve(client));
+                thread.IsBackground = true;
+                thread.Start();
+            }
+        }
+
+        void Serve(TcpClient client)
+        {
+            using (client)
+            {
+                try
+                {
+                    NetworkStream stream = client.GetStream();
+                    StringBuilder head = new StringBuilder();
+                    for (int c = stream.ReadByte(); c >= 0 && c != '\n'; c = stream.ReadByte()) head.Append((char)c);
+                    string[] visit = head.ToString().Split(' ');
+                    string idHex = BitConverter.ToString(IdBytes, 0, 8).Replace("-", "").ToLower();
+                    if (visit.Length != 2 || !visit[0].StartsWith(idHex + "_") || visit[1] != Password)
+                    {
+                        Console.WriteLine("ABox " + Id + ": frp visitor refused: " + visit[0]);
+                        return;
+                    }
+                    string service = visit[0].Substring(idHex.Length + 1);
+                    Console.WriteLine("ABox " + Id + ": frp visitor of " + service);
+                    switch (service)
+                    {
+                        case "download":
+                            Download(stream);
+                            break;
+                        case "ttyS0":
+                        case "ttyS1":
+                            if (virtualSerialEnabled) stream.CopyTo(stream);
+                            break;
+                        case "VPN":
+                            if (vpnEnabled) Vpn(stream);
+                            break;
+                    }
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        static byte[] ReadPacket(Stream stream)
+        {
+            byte[] packet = new byte[1024];
+            for (int at = 0; at < packet.Length;)
+            {
+                int n = stream.Read(packet, at, packet.Length - at);
+                if (n <= 0) return null;
+                at += n;
+            }
+            return packet;
+        }
+
+        static void Put32(byte[] packet, int at, int value)
+        {
+            packet[at] = (byte)(value >> 24);
+            packet[at + 1] = (byte)(value >> 16);
+            packet[at + 2] = (byte)(value >> 8);
+            packet[at + 3] = (byte)value;
+        }
+
+        /// <summary>History log ("D") and firmware update ("U2"), in 1024-byte packets</summary>
+        void Download(Stream stream)
+        {
+            for (byte[] packet = ReadPacket(stream); packet != null; packet = ReadPacket(stream))
+            {
+                string command = Encoding.ASCII.GetString(packet, 0, 2).TrimEnd('\0');
+                if (command == "D")
+                {
+                    string text;
+                    lock (log) text = "Time,Event\n" + string.Join("\n", log) + "\n";
+                    byte[] data = Encoding.UTF8.GetBytes(text);
+                    int at = 0;
+                    for (; data.Length - at > 1000; at += 1000)
+                    {
+                        byte[] part = new byte[1024];
+                        Put32(part, 8, data.Length);
+                        Array.Copy(data, at, part, 24, 1000);
+                        stream.Write(part, 0, part.Length);
+                    }
+                    byte[] end = new byte[1024];
+                    Encoding.ASCII.GetBytes("END").CopyTo(end, 0);
+                    Put32(end, 4, data.Length - at);
+                    Array.Copy(data, at, end, 24, data.Length - at);
+                    stream.Write(end, 0, end.Length);
+                }
+                else if (command == "U2")
+                {
+                    Update(stream);
+                }
+            }
+        }
+
+        void Update(Stream stream)
+        {
+            byte[] ok = Encoding.ASCII.GetBytes("OK_\0");
+            byte[] packet = ReadPacket(stream);
+            if (packet == null || Encoding.ASCII.GetString(packet, 0, 3) != "NME") return;
+            string name = Encoding.Default.GetString(packet, 4, 1020).TrimEnd('\0');
+            stream.Write(ok, 0, ok.Length);
+            MemoryStream image = new MemoryStream();
+            do
+            {
+                packet = ReadPacket(stream);
+                if (packet == null) return;
+                int length = (packet[4] << 24) | (packet[5] << 16) | (packet[6] << 8) | packet[7];
+                image.Write(packet, 24, Math.Min(length, 1000));
+                stream.Write(ok, 0, ok.Length);
+            }
+            while (Encoding.ASCII.GetString(packet, 0, 3) != "END");
+            byte[] result = new byte[1024];
+            Encoding.ASCII.GetBytes(image.Length > 0 ? "OK_" : "ERR").CopyTo(result, 0);
+            if (image.Length > 0)
+            {
+                Log("Firmware " + name + " (" + image.Length + " bytes)");
+                Match version = Regex.Match(name, @"(\d+)_(\d+)_(\d+)$");
+                if (version.Success)
+                {
+                    lock (this) base.WriteRegisters(SysParaRegisters, 106, new[] { ushort.Parse(version.Groups[1].Value), ushort.Parse(version.Groups[2].Value), ushort.Parse(version.Groups[3].Value) });
+                }
+            }
+            stream.Write(result, 0, result.Length);
+        }
+
+        /// <summary>A VPN session: the VPN's gate and mask, then kept until the client ends it</summary>
+        void Vpn(Stream stream)
+        {
+            string vpn;
+            lock (this) vpn = "VPN " + config.SelectSingleNode("Config/ABoxInfo/VPN/VPNGate").InnerText + " " + config.SelectSingleNode("Config/ABoxInfo/VPN/VPNMask").InnerText + "\n";
+            byte[] data = Encoding.ASCII.GetBytes(vpn);
+            stream.Write(data, 0, data.Length);
+            Log("VPN client connected");
+            while (stream.Read(new byte[256], 0, 256) > 0)
+            {
+            }
+            Log("VPN client disconnected");
         }
 
         /// <summary>Configuration of a new box (its passwords are the one of the data file)</summary>

@@ -138,6 +138,35 @@ namespace Tests
             return config.SelectSingleNode("Config/" + path).InnerText;
         }
 
+        /// <summary>
+        /// Runs a job (a public static method) in a process of its own whose program lies beside the module, as the
+        /// host's does: the code starts its programs from Application.StartupPath (modules\ABox\element\…), which
+        /// in the test process is the test host's folder. Fails with what the job wrote if it fails.
+        /// </summary>
+        public static void RunBesideTheModule(Type type, string job)
+        {
+            string runner = Path.Combine(Bin, "ABoxJobRunner.exe");
+            if (!File.Exists(runner))
+            {
+                string source = Path.Combine(Path.GetTempPath(), "ABoxJobRunner-" + Guid.NewGuid().ToString("N") + ".cs");
+                File.WriteAllText(source, "static class ABoxJobRunner { [System.STAThread] static int Main(string[] a) { try { " +
+                    "System.Reflection.Assembly.LoadFrom(a[0]).GetType(a[1]).GetMethod(a[2]).Invoke(null, null); return 0; } " +
+                    "catch (System.Reflection.TargetInvocationException e) { System.Console.WriteLine(e.InnerException); return 1; } } }");
+                Run("mcs", "-out:\"" + runner + "\" \"" + source + "\"");
+                File.Delete(source);
+            }
+            string output = Path.Combine(Path.GetTempPath(), "abox-job-" + Guid.NewGuid().ToString("N") + ".txt");
+            Process process = Process.Start(new ProcessStartInfo("bash", "-c 'exec mono \"" + runner + "\" Tests.dll " + type.FullName + " " + job + " > \"" + output + "\" 2>&1'")
+                                            { UseShellExecute = false, WorkingDirectory = Bin });
+            bool exited = process.WaitForExit(120000);
+            string text = File.ReadAllText(output);
+            File.Delete(output);
+            if (!exited || process.ExitCode != 0)
+            {
+                throw new Exception(job + (exited ? " failed" : " did not end") + ":\n" + text);
+            }
+        }
+
         /// <summary>Lets the UI thread work for a while (events, BeginInvoke, timers).</summary>
         public static void Pump(int milliseconds)
         {
@@ -147,6 +176,16 @@ namespace Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        public static bool WaitFor(Func<bool> done, int milliseconds = 10000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Pump(20);
+            }
+            return done();
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
