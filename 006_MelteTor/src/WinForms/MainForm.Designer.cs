@@ -38,7 +38,7 @@ namespace MelteTor.WinForms
             // devTypeCbx
             // 
             this.devTypeCbx.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.devTypeCbx.Location = new System.Drawing.Point(100, 12);
+            this.devTypeCbx.Location = new System.Drawing.Point(120, 12);
             this.devTypeCbx.Name = "devTypeCbx";
             this.devTypeCbx.Size = new System.Drawing.Size(160, 20);
             this.devTypeCbx.TabIndex = 0;
@@ -52,9 +52,9 @@ namespace MelteTor.WinForms
             // commParaLab
             // 
             this.commParaLab.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.commParaLab.Location = new System.Drawing.Point(100, 42);
+            this.commParaLab.Location = new System.Drawing.Point(120, 42);
             this.commParaLab.Name = "commParaLab";
-            this.commParaLab.Size = new System.Drawing.Size(300, 21);
+            this.commParaLab.Size = new System.Drawing.Size(280, 21);
             this.commParaLab.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // btnCommPara
@@ -74,9 +74,9 @@ namespace MelteTor.WinForms
             // 
             // fileTxt
             // 
-            this.fileTxt.Location = new System.Drawing.Point(100, 72);
+            this.fileTxt.Location = new System.Drawing.Point(120, 72);
             this.fileTxt.Name = "fileTxt";
-            this.fileTxt.Size = new System.Drawing.Size(300, 21);
+            this.fileTxt.Size = new System.Drawing.Size(280, 21);
             this.fileTxt.TabIndex = 2;
             // 
             // btnFile
