@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using COBox.COBox配置程序.业务层;
 using COBox.COBox配置程序.数据层;
 using COBox.COBox配置程序.UI层;
 using I_Mdls;
@@ -14,7 +15,8 @@ namespace Tests
 {
     /// <summary>
     /// Runs COBox in the test process as its host does: a Windows common folder of its own holding the EDS
-    /// library (laid out by the scripts beside the binaries), the module with a host window, then the main window.
+    /// library (laid out by the scripts beside the binaries), the module with a host window, then the main window:
+    /// offline (EditMode), or from the module's button with the gateway behind the X-Net stand-in (LinkMode).
     /// A timer on the UI thread answers what the code shows modally: message boxes (OK, text kept in Messages),
     /// file dialogs (FileToChoose) and the code's own dialogs (AnswerDialog).
     /// </summary>
@@ -31,6 +33,7 @@ namespace Tests
         public static Form Host;
         private static readonly HashSet<Form> answered = new HashSet<Form>();
         private static System.Windows.Forms.Timer answerer;
+        private static Process gateway;
 
         public static COBoxConfigForm Open(WorkMode mode)
         {
@@ -50,8 +53,20 @@ namespace Tests
             }
             Host = new Form();
             var module = new COBox.COBox(Bin) { MainFormInstance = Host, ScalingInX = 1 };
-            var form = new COBoxConfigForm(mode);
-            form.Show();
+            COBoxConfigForm form;
+            if (mode == WorkMode.LinkMode)
+            {
+                // the gateway behind the X-Net stand-in, found by the module's button
+                gateway = Process.Start(new ProcessStartInfo(Path.Combine(Bin, "X_Net_Windows")) { UseShellExecute = false, RedirectStandardOutput = true });
+                WaitFor(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", 2323).Close(); return true; } catch { return false; } });
+                module.button_Click(null, EventArgs.Empty);
+                form = module.COBoxConfigFormInstance;
+            }
+            else
+            {
+                form = new COBoxConfigForm(mode);
+                form.Show();
+            }
             Pump(300);
             if (Errors.Count > 0)
             {
@@ -69,6 +84,13 @@ namespace Tests
             form.Close();
             Pump(100);
             Host.Dispose();
+            if (gateway != null)
+            {
+                COBox.COBox.Instance.XNet_Comm.CloseXNet();
+                gateway.Kill();
+                gateway.WaitForExit();
+                gateway = null;
+            }
             Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", null);
             Run("rm", "-rf \"" + CommonFolder + "\"");
         }
@@ -121,6 +143,13 @@ namespace Tests
             return COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus.Devices[nodeId];
         }
 
+        /// <summary>Reads an object of a node through the gateway, as the code's SDO client does.</summary>
+        public static uint ReadSdo(byte nodeId, ushort index, byte subIndex)
+        {
+            FileContent_Ack ack = COBoxCfg.COBoxMainInstance.COProfessions.Comm_CO.ReadSdo(nodeId, index, subIndex, 7, 4, false, 0, new byte[4]);
+            return (uint)EDS.GetValueFromArray(7, ack.Content[0].Value);
+        }
+
         /// <summary>Runs a command of the device list's context menu on the row of a device.</summary>
         public static void DeviceMenu(string handler, Device device)
         {
@@ -148,9 +177,9 @@ namespace Tests
                 {
                     answered.Add(f);
                     Messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                    f.Controls.OfType<Button>().First().PerformClick();
+                    f.DialogResult = DialogResult.OK;
                 }
-                else if (type == "DialogForm")
+                else if (type == "DialogForm" && f.Controls.OfType<Button>().Any(b => b.Text == "Open" || b.Text == "Save"))
                 {
                     answered.Add(f);
                     f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = FileToChoose;
