@@ -73,5 +73,54 @@ namespace Tests
                 Close(form);
             }
         }
+
+        [Fact]
+        public void NetworkStartsAndStops()
+        {
+            COBoxConfigForm form = Open(WorkMode.LinkMode);
+            try
+            {
+                Assert.Equal(0x7fu, ReadSdo(1, 0x1f82, 2));
+                Click(form, "toolStripButtonStart_Click");
+                Assert.Equal(5u, ReadSdo(1, 0x1f82, 2));
+                Assert.Equal(5u, ReadSdo(1, 0x1f82, 4));
+                Click(form, "toolStripButtonStop_Click");
+                Assert.Equal(4u, ReadSdo(1, 0x1f82, 3));
+                Assert.Empty(Messages);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void SdoIsWrittenAndReadAndAMissingNodeReportsTheGatewaysError()
+        {
+            COBoxConfigForm form = Open(WorkMode.LinkMode);
+            try
+            {
+                Click(form, "读写SdoSToolStripMenuItem_Click");
+                SdoAccessForm sdo = OpenForm<SdoAccessForm>();
+                sdo.numericUpDownNodeId.Value = 3;
+                sdo.textBoxIndex.Text = "6411";
+                sdo.numericUpDownSubIndex.Value = 2;
+                sdo.comboBoxDataType.SelectedItem = "INTEGER16";
+                sdo.textBoxValue.Text = "0x1234";
+                Click(sdo, "buttonWrite_Click");
+                Assert.Equal("Write success", sdo.labelResult.Text);
+                sdo.textBoxValue.Text = "";
+                Click(sdo, "buttonRead_Click");
+                Assert.Equal("0x1234", sdo.textBoxValue.Text);
+
+                sdo.numericUpDownNodeId.Value = 9;
+                Click(sdo, "buttonRead_Click");
+                Assert.Equal("Read failed: COBox: Error 504", sdo.labelResult.Text);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
     }
 }
