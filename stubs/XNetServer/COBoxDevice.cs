@@ -179,10 +179,10 @@ namespace XNetServer
             }
             byte[] value = new byte[record.Length - 30];
             Array.Copy(record, 30, value, 0, value.Length);
-            if (node == master && (index == 0x7001 || index == 0x7002) && value.Length == 4)
+            if (node == master && (index == 0x7001 || index == 0x7002) && write && value.Length == 4)
             {
-                sub = value[0];   //节点保护表 / 心跳表: 按从站节点号存放
-                if (write && !node.Objects.ContainsKey(index << 8 | sub)) node.Add(index, sub, UNSIGNED32, 0, true);
+                sub = value[0];   //节点保护表 / 心跳表: 按从站节点号存放, 读时子索引为从站节点号
+                if (!node.Objects.ContainsKey(index << 8 | sub)) node.Add(index, sub, UNSIGNED32, 0, true);
             }
             if (node == master && index == 0x1f82 && !write)
             {

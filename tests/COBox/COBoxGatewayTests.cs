@@ -122,5 +122,40 @@ namespace Tests
                 Close(form);
             }
         }
+
+        [Fact]
+        public void GuardingAndSyncTimesGoOutWithTheDownload()
+        {
+            COBoxConfigForm form = Open(WorkMode.LinkMode);
+            try
+            {
+                CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
+                AddSlave(form, 2, "IO");
+                Click(form, "toolStripButtonSysInfoCfg_Click");
+                SysInfoForm settings = OpenForm<SysInfoForm>();
+                settings.numericUpDownNodeGuardTime.Value = 200;
+                settings.numericUpDownLifeTimeFactor.Value = 3;
+                settings.numericUpDownSyncTime.Value = 10000;
+                Click(settings, "buttonEnsure_Click");
+
+                Click(form, "toolStripButtonDownloadCfg_Click");
+                Assert.True(WaitFor(() => Messages.Contains("Success!")));
+                Assert.Equal(300u, ReadSdo(2, 0x100c, 0));
+                Assert.Equal(3u, ReadSdo(2, 0x100d, 0));
+                Assert.Equal(0x00c80302u, ReadSdo(1, 0x7001, 2));
+                Assert.Equal(10000u, ReadSdo(1, 0x1006, 0));
+
+                bus.SysInfo = new SysInformation();
+                Click(form, "toolStripButtonUploadCfg_Click");
+                Assert.Equal(200, bus.SysInfo.NodeGuardTime);
+                Assert.Equal(3, bus.SysInfo.LifeTimeFactor);
+                Assert.Equal(10000u, bus.SysInfo.SyncTime);
+                Assert.Empty(Errors);
+            }
+            finally
+            {
+                Close(form);
+            }
+        }
     }
 }
