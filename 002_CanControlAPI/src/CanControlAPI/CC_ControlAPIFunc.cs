@@ -117,8 +117,13 @@ namespace CanControlAPI
         {
             uint size;
             byte[] data = EncodeValue((DataType)SDOWParam.DataType, SDOWParam.value, out size);
-            byte[] answer = data == null ? null : SendRequest(SDOWParam._Station, SO_Type.CO_SO_SdoWrite, SO_Type.USER_CANOPEN_SDOWRITE_FILE,
-                BuildSdoRequest(SDOWParam._NodeId, SDOWParam._Index, SDOWParam._SubIndex, (ushort)size, 0, false, 0, data));
+            byte[] request = data == null ? null : BuildSdoRequest(SDOWParam._NodeId, SDOWParam._Index, SDOWParam._SubIndex, (ushort)size, 0, false, 0, data);
+            if (request != null)
+            {
+                request[RequestHeadLength + 14] = (byte)(SDOWParam.isMaster ? 1 : 0);
+                WriteUInt32(request, RequestHeadLength + 15, SDOWParam.DeviceTypeCode); //非0时由网关核对设备类型
+            }
+            byte[] answer = request == null ? null : SendRequest(SDOWParam._Station, SO_Type.CO_SO_SdoWrite, SO_Type.USER_CANOPEN_SDOWRITE_FILE, request);
             SDOWParam.ResultCode = ParseResult(answer);
             return SDOWParam.ResultCode;
         }
@@ -127,8 +132,13 @@ namespace CanControlAPI
         {
             uint size;
             byte[] data = EncodeValue((DataType)SDORpara.DataType, 0, out size);
-            byte[] answer = data == null ? null : SendRequest(SDORpara._Station, SO_Type.CO_SO_SdoRead, SO_Type.USER_CANOPEN_SDOREAD_FILE,
-                BuildSdoRequest(SDORpara._NodeId, SDORpara._Index, SDORpara._SubIndex, (ushort)size, 0, true, 0, data));
+            byte[] request = data == null ? null : BuildSdoRequest(SDORpara._NodeId, SDORpara._Index, SDORpara._SubIndex, (ushort)size, 0, true, 0, data);
+            if (request != null)
+            {
+                request[RequestHeadLength + 14] = (byte)(SDORpara.isMaster ? 1 : 0);
+                WriteUInt32(request, RequestHeadLength + 15, SDORpara.DeviceTypeCode); //非0时由网关核对设备类型
+            }
+            byte[] answer = request == null ? null : SendRequest(SDORpara._Station, SO_Type.CO_SO_SdoRead, SO_Type.USER_CANOPEN_SDOREAD_FILE, request);
             SDORpara.ResultCode = ParseResult(answer);
             SdoFrame frame;
             uint nextOffset;
