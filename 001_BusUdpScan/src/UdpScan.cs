@@ -37,10 +37,11 @@ namespace Bus_UdpScan
             XNet xnet = new XNet();
             try
             {
+                //应答：长度(2) 结果(1) 设备数(1) 各设备记录
                 byte[] rx = xnet.XmpScan(ip, mac);
-                int end = 2 + ((rx[0] << 8) | rx[1]);
-                for (int pos = 3; pos + RecordLength <= end; pos += RecordLength)
+                for (int i = 0; i < rx[3]; i++)
                 {
+                    int pos = 4 + i * RecordLength;
                     DeviceInfo devInfo = new DeviceInfo(Sub(rx, pos, 10), Sub(rx, pos + 10, 4), Sub(rx, pos + 14, 64),
                                                         Sub(rx, pos + 78, 2), Sub(rx, pos + 80, 1), Sub(rx, pos + 81, 1));
                     devMap[devInfo.DeviceId] = devInfo;

@@ -22,12 +22,13 @@ namespace XNetSocketClient
     {
         /// <summary>
         /// Device ID text of a 10-byte device ID, as XNetClient.DeviceInfo writes it:
-        /// ddd-ddd-ddd-xxxx-dddd (bytes 0-1, 2, 3, 4-5 in hex, 6-7). swapBytes swaps each byte pair first.
+        /// ddd-ddd-ddd-xxxx-dddd (bytes 0-1, 2, 3, 4-5 in hex, 6-7 of the ID in network order).
+        /// bigEndian false: each 16-bit word of id comes low byte first (as 006's ConfigParaFrom hands it over).
         /// </summary>
-        public static void ToDevIDString(bool swapBytes, byte[] id, out string devId)
+        public static void ToDevIDString(bool bigEndian, byte[] id, out string devId)
         {
             byte[] b = (byte[])id.Clone();
-            for (int i = 0; swapBytes && i + 1 < b.Length; i += 2)
+            for (int i = 0; !bigEndian && i + 1 < b.Length; i += 2)
             {
                 byte t = b[i]; b[i] = b[i + 1]; b[i + 1] = t;
             }
