@@ -25,6 +25,8 @@ namespace Tests.MelteTor
                 .Where(l => !l.StartsWith("#")).Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 .Where(f => f.Length > 8 && f[7] != "-").ToList();
             int adapters = Bus_UdpScan.UdpScan.GetAdapterMap().Count;
+            // the COBox tests' dialog answerer stays on for the whole run: keep it off this test's dialog
+            COBoxSession.AnswerDialog = null;
 
             using (ConfigParaFrom dlg = new ConfigParaFrom(E_ProgressType.PLC, "Eth", 9600, ""))
             using (Timer pick = new Timer { Interval = 50 })
