@@ -5,7 +5,7 @@ using MelteTor.Data;
 namespace MelteTor.Communication
 {
     /// <summary>
-    /// 串口（8 数据位，无校验，1 停止位）
+    /// 串口（8 数据位，无校验，1 停止位；各类设备相同）
     /// </summary>
     class CommProtocol_DoNetSerialPort : ICommProtocol
     {
@@ -13,7 +13,6 @@ namespace MelteTor.Communication
         private const int _pollTime = 50;
 
         private readonly SerialPort _serialPort;
-        private readonly E_ProgressType _progressType;
 
         public int ReadTimeOut { get; set; } = 1000;
 
@@ -21,7 +20,6 @@ namespace MelteTor.Communication
         {
             this._serialPort = new SerialPort(portName, baudRate, Parity.None, 8, StopBits.One);
             this._serialPort.ReadTimeout = _pollTime;
-            this._progressType = type;
         }
 
         public bool Connect()
