@@ -28,8 +28,15 @@ namespace Tests
         {
             foreach (Process server in Process.GetProcessesByName("X_Net_Windows"))
             {
-                server.Kill();
-                server.WaitForExit();
+                try
+                {
+                    server.Kill();
+                    server.WaitForExit();
+                }
+                catch (SystemException)
+                {
+                    //ended meanwhile
+                }
             }
             for (int i = 0; i < 100 && Process.GetProcessesByName("X_Net_Windows").Length > 0; i++)
             {

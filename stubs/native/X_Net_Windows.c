@@ -4,9 +4,11 @@
  * 100 ms later. Mono needs longer than that to start a program, and names a Mono process after the runtime,
  * so this program, named X_Net_Windows, listens on 127.0.0.1:2323 at once and then runs the server itself
  * (stubs/XNetServer, X_Net_Windows.exe beside this program) in the Mono runtime of its own process, handing it
- * the listening socket.
+ * the listening socket. Started by a program (XNet starts it hidden) rather than from a terminal, it lets go of
+ * that program's input and output, so that the program's readers do not wait on the server.
  */
 #include <arpa/inet.h>
+#include <fcntl.h>
 #include <libgen.h>
 #include <limits.h>
 #include <netinet/in.h>
@@ -36,6 +38,12 @@ int main(int argc, char **argv)
     if (bind(listener, (struct sockaddr *)&address, sizeof address) != 0 || listen(listener, 16) != 0) {
         perror("X_Net_Windows: 127.0.0.1:2323");
         return 1;
+    }
+    if (!isatty(STDOUT_FILENO)) {
+        int none = open("/dev/null", O_RDWR);
+        dup2(none, STDIN_FILENO);
+        dup2(none, STDOUT_FILENO);
+        dup2(none, STDERR_FILENO);
     }
     snprintf(socket_text, sizeof socket_text, "%d", listener);
     char *args[] = { argv[0], server, socket_text, NULL };
