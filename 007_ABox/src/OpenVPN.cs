@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 
 namespace ABox
@@ -13,8 +14,8 @@ namespace ABox
         /// </summary>
         public static void StartVPN()
         {
-            string path = Application.StartupPath + "\\modules\\ABox\\element\\OpenVPN";
-            ProcessStartInfo openvpn = new ProcessStartInfo(path + "\\openvpn.exe", "--config client.ovpn");
+            string path = Path.Combine(Application.StartupPath, "modules", "ABox", "element", "OpenVPN");
+            ProcessStartInfo openvpn = new ProcessStartInfo(Path.Combine(path, "openvpn.exe"), "--config client.ovpn");
             openvpn.WorkingDirectory = path;
             openvpn.WindowStyle = ProcessWindowStyle.Hidden;
             Process.Start(openvpn);
@@ -30,6 +31,7 @@ namespace ABox
                 if (p.ProcessName == "openvpn")
                 {
                     p.Kill();
+                    p.WaitForExit();
                 }
             }
         }

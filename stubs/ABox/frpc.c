@@ -14,7 +14,7 @@
 #include <libgen.h>
 #include <netinet/in.h>
 #include <poll.h>
-#include <signal.h>
+#include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -108,6 +108,23 @@ static void relay(int a, int b)
     }
 }
 
+struct connection {
+    struct visitor *visitor;
+    int client;
+};
+
+static void visit(struct visitor *v, int client);
+
+/* One thread a connection: the stand-in stays one process, as frpc is (Frp.FrpClose kills every frpc_64 it lists) */
+static void *connection(void *argument)
+{
+    struct connection *c = argument;
+    visit(c->visitor, c->client);
+    close(c->client);
+    free(c);
+    return NULL;
+}
+
 static void visit(struct visitor *v, int client)
 {
     struct sockaddr_in address = { .sin_family = AF_INET, .sin_port = htons(SERVER_PORT) };
@@ -119,6 +136,7 @@ static void visit(struct visitor *v, int client)
     char head[300];
     int length = snprintf(head, sizeof head, "%s %s\n", v->server_name, v->sk);
     if (write(server, head, length) == length) relay(client, server);
+    close(server);
 }
 
 int main(int argc, char **argv)
@@ -127,7 +145,6 @@ int main(int argc, char **argv)
         fprintf(stderr, "usage: frpc -c INI\n");
         return 1;
     }
-    signal(SIGCHLD, SIG_IGN);
     struct pollfd fds[MAX_VISITORS];
     int listening = 0;
     for (int i = 0; i < count; i++) {
@@ -152,12 +169,16 @@ int main(int argc, char **argv)
             if (!(fds[i].revents & POLLIN)) continue;
             int client = accept(fds[i].fd, NULL, NULL);
             if (client < 0) continue;
-            if (fork() == 0) {
-                for (int j = 0; j < count; j++)
-                    if (visitors[j].listener == fds[i].fd) visit(&visitors[j], client);
-                _exit(0);
+            struct connection *c = malloc(sizeof *c);
+            c->client = client;
+            for (int j = 0; j < count; j++)
+                if (visitors[j].listener == fds[i].fd) c->visitor = &visitors[j];
+            pthread_t thread;
+            if (pthread_create(&thread, NULL, connection, c) == 0) pthread_detach(thread);
+            else {
+                close(client);
+                free(c);
             }
-            close(client);
         }
     }
 }

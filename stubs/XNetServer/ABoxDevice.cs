@@ -16,7 +16,10 @@
 //   packets, each answered "OK_", then "OK_" or "ERR"; a name ending in a version x_y_z (e.g. ABox_1_0_26, the
 //   file name up to its first '.') becomes the software version), ttyS0 / ttyS1 (the serial ports, while
 //   VirtualSerialEnable: they send back what they get) and VPN (while VPNEnable: it sends the VPN's gate and mask
-//   and keeps the session). Its history log is a CSV of what it did.
+//   and keeps the session). Its history log is a CSV of what it did;
+// - its VirtualHere USB server, on 127.0.0.1:7575 for the vhui stand-in (stubs/ABox/vhui.c): one request line,
+//   LIST (address, name and user of its USB devices), USE,<address>, STOP USING,<address>, LICENSE SERVER,<licence>
+//   (refused: there is no key here to check a licence against, so none is taken) and LIST LICENSES (none).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +48,12 @@ namespace XNetServer
         readonly List<string> log = new List<string>();
         bool virtualSerialEnabled;
         bool vpnEnabled;
+        /// <summary>Port of the VirtualHere USB server stand-in</summary>
+        const int UsbServerPort = 7575;
+        /// <summary>USB devices on the box's port: VirtualHere address and name</summary>
+        static readonly string[,] UsbDevices = { { "abox.11", "USB Flash Drive" }, { "abox.12", "USB Serial Converter" }, { "abox.13", "Android Phone" } };
+        /// <summary>Addresses of the USB devices in use by the client</summary>
+        readonly HashSet<string> usbInUse = new HashSet<string>();
 
         public override void Loaded()
         {
@@ -61,6 +70,9 @@ namespace XNetServer
             Thread server = new Thread(FrpServer);
             server.IsBackground = true;
             server.Start();
+            Thread usbServer = new Thread(UsbServer);
+            usbServer.IsBackground = true;
+            usbServer.Start();
         }
 
         void Log(string text)
@@ -299,6 +311,69 @@ namespace XNetServer
             {
             }
             Log("VPN client disconnected");
+        }
+
+        /// <summary>The VirtualHere USB server: one request a connection</summary>
+        void UsbServer()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, UsbServerPort);
+            try
+            {
+                listener.Start();
+            }
+            catch (SocketException ex)
+            {
+                Console.Error.WriteLine("ABox " + Id + ": no USB server on 127.0.0.1:" + UsbServerPort + ": " + ex.Message);
+                return;
+            }
+            while (true)
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    try
+                    {
+                        StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                        byte[] answer = Encoding.ASCII.GetBytes(UsbRequest(reader.ReadLine() ?? ""));
+                        client.GetStream().Write(answer, 0, answer.Length);
+                    }
+                    catch (IOException)
+                    {
+                    }
+                }
+            }
+        }
+
+        string UsbRequest(string request)
+        {
+            string address = request.Substring(request.IndexOf(',') + 1);
+            bool known = false;
+            for (int i = 0; i < UsbDevices.GetLength(0); i++) known |= UsbDevices[i, 0] == address;
+            lock (usbInUse)
+            {
+                if (request == "LIST")
+                {
+                    StringBuilder list = new StringBuilder();
+                    for (int i = 0; i < UsbDevices.GetLength(0); i++)
+                    {
+                        list.Append(UsbDevices[i, 0] + "\t" + UsbDevices[i, 1] + "\t" + (usbInUse.Contains(UsbDevices[i, 0]) ? "you" : "") + "\n");
+                    }
+                    return list.ToString();
+                }
+                if (request.StartsWith("USE,"))
+                {
+                    return known && usbInUse.Add(address) ? "OK\r\n" : "FAILED\r\n";
+                }
+                if (request.StartsWith("STOP USING,"))
+                {
+                    return usbInUse.Remove(address) ? "OK\r\n" : "FAILED\r\n";
+                }
+                if (request.StartsWith("LICENSE SERVER,"))
+                {
+                    Log("USB licence refused");
+                    return "FAILED\r\n";
+                }
+                return "";
+            }
         }
 
         /// <summary>Configuration of a new box (its passwords are the one of the data file)</summary>

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Windows.Forms;
+using CustomListBox;
 using ABox;
 using XNetClient;
 using Xunit;
@@ -73,6 +75,94 @@ namespace Tests
                 box.ReadRegs(XNetRegs.XNET_Reg_SYSPara, 0, sysPara);
                 box.CloseXNet();
                 Assert.Equal(new ushort[] { 1, 0, 26 }, sysPara.Skip(106).Take(3));
+                Assert.Empty(Errors);
+            }
+            finally
+            {
+                Stop();
+            }
+        }
+        [Fact]
+        public void StartsAndStopsTheVpnOfARemoteLink()
+        {
+            RunBesideTheModule(GetType(), nameof(Vpn));
+        }
+
+        public static void Vpn()
+        {
+            Start();
+            try
+            {
+                ABoxConfigForm form = Link(true, Id, "12345678");
+                string log = Path.Combine(Bin, "modules", "ABox", "element", "OpenVPN", "openvpn.log");
+                File.Delete(log);
+                Click(form, "buttonVPNEnable_Click");
+                Assert.Equal("VPN is running.", Messages.Last());
+                Assert.False(form.Visible);
+                Assert.True(form.notifyIconMainForm.Visible);
+                Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains("Initialization Sequence Completed")));
+                Assert.Contains("VPN gate and mask 192.168.8.1 255.255.255.0", File.ReadAllText(log));
+                Assert.Single(Process.GetProcessesByName("openvpn"));
+
+                Click(form, "退出VPNToolStripMenuItem_Click");
+                Assert.True(form.Visible);
+                Assert.False(form.notifyIconMainForm.Visible);
+                Assert.Empty(Process.GetProcessesByName("openvpn"));
+                Assert.Empty(Process.GetProcessesByName("frpc_64"));
+                Assert.Empty(Errors);
+            }
+            finally
+            {
+                Stop();
+            }
+        }
+        [Fact]
+        public void UsbPassThroughListsConnectsAndReleasesTheBoxDevicesAndTakesNoLicenceWithoutKey()
+        {
+            RunBesideTheModule(GetType(), nameof(UsbPassThrough));
+        }
+
+        public static void UsbPassThrough()
+        {
+            Start();
+            try
+            {
+                // the client's settings of an earlier run go; the list's icon is loaded from the working folder as
+                // the file modules\ABox\element\VirtualUSB\USBDeviceMin.png
+                string usb = Path.Combine(Bin, "modules", "ABox", "element", "VirtualUSB");
+                File.Delete(Path.Combine(usb, "vhui.state"));
+                File.Copy(Path.Combine(usb, "USBDeviceMin.png"), Bin + "modules\\ABox\\element\\VirtualUSB\\USBDeviceMin.png", true);
+                ABoxConfigForm form = Link(false, Id);
+                ClickNode(form, "MenuTreeView_NodeMouseClick", Find<TreeView>(form, "MenuTreeView").Nodes.Find("Node_VirtualUSB", true)[0]);
+                Click(form, "btnServerCheck_Click");
+                Assert.Equal(new[] { "后台服务安装成功", "开启自动查询设备成功" }, Messages.Skip(Messages.Count - 2));
+
+                Click(form, "btnUsbStart_Click");
+                MyListBox list = Find<MyListBox>(form, "myListBox1");
+                Assert.True(WaitFor(() => list.Items.Count == 2));
+                Assert.Equal(new[] { " USB Flash Drive (abox.11)\n", " USB Serial Converter (abox.12)\n" }, list.Items.Cast<object>().Select(i => i.ToString()));
+                list.SelectedIndex = 1;
+                Click(form, "myListBox1_DoubleClick");
+                Assert.Equal("设备成功启用", Messages.Last());
+                Assert.True(WaitFor(() => list.Items.Count == 2 && list.Items[1].ToString().Contains("In-use by you")));
+                list.SelectedIndex = 1;
+                Click(form, "myListBox1_DoubleClick");
+                Assert.Equal("设备已成功停用", Messages.Last());
+                Assert.True(WaitFor(() => list.Items.Count == 2 && !list.Items[1].ToString().Contains("In-use by you")));
+
+                AnswerDialog = dialog =>
+                {
+                    Find<TextBox>(dialog, "textBoxLicense").Text = "abox,unlimited,MCACFQCmP2zWXgGm";
+                    Find<Button>(dialog, "buttonEnsure").PerformClick();
+                };
+                Click(form, "btnLicense_Click");
+                Assert.Equal("授权码写入失败，请核对授权码格式", Messages.Last());
+                Click(form, "btnLicQuery_Click");
+                Assert.Equal("未检测到成功授权设备", Messages.Last());
+
+                Click(form, "btnUsbStart_Click");
+                Pump(1000);   //the list's thread ends
+                Assert.Empty(list.Items);
                 Assert.Empty(Errors);
             }
             finally

@@ -29,6 +29,8 @@ namespace Tests
         public static readonly List<string> Messages = new List<string>();
         public static readonly List<Exception> Errors = new List<Exception>();
         public static string FileToChoose;
+        /// <summary>Answers the code's own modal dialogs.</summary>
+        public static Action<Form> AnswerDialog;
         public static Form Host;
         public static ABox.ABox Module;
         private static readonly HashSet<Form> answered = new HashSet<Form>();
@@ -149,9 +151,12 @@ namespace Tests
             if (!File.Exists(runner))
             {
                 string source = Path.Combine(Path.GetTempPath(), "ABoxJobRunner-" + Guid.NewGuid().ToString("N") + ".cs");
-                File.WriteAllText(source, "static class ABoxJobRunner { [System.STAThread] static int Main(string[] a) { try { " +
-                    "System.Reflection.Assembly.LoadFrom(a[0]).GetType(a[1]).GetMethod(a[2]).Invoke(null, null); return 0; } " +
-                    "catch (System.Reflection.TargetInvocationException e) { System.Console.WriteLine(e.InnerException); return 1; } } }");
+                // it ends with _exit: Mono's finalizers of the forms that MessageBox leaks (with an owner) may fail at the end
+                File.WriteAllText(source, "static class ABoxJobRunner { [System.Runtime.InteropServices.DllImport(\"libc\")] static extern void _exit(int status); " +
+                    "[System.STAThread] static void Main(string[] a) { int result = 0; try { " +
+                    "System.Reflection.Assembly.LoadFrom(a[0]).GetType(a[1]).GetMethod(a[2]).Invoke(null, null); } " +
+                    "catch (System.Reflection.TargetInvocationException e) { System.Console.WriteLine(e.InnerException); result = 1; } " +
+                    "System.Console.Out.Flush(); _exit(result); } }");
                 Run("mcs", "-out:\"" + runner + "\" \"" + source + "\"");
                 File.Delete(source);
             }
@@ -232,6 +237,12 @@ namespace Tests
                     answered.Add(f);
                     f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = FileToChoose;
                     f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                }
+                else if (f.Modal && AnswerDialog != null)
+                {
+                    answered.Add(f);
+                    Form dialog = f;
+                    f.BeginInvoke((Action)(() => AnswerDialog(dialog)));   //not in this tick: the answer may show a message box
                 }
             }
         }
