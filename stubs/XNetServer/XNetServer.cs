@@ -97,15 +97,14 @@ namespace XNetServer
             Native.close(socket);
         }
 
-        static byte[] Reply(byte status, byte[] payload = null, int payloadLength = -1)
+        static byte[] Reply(byte status, byte[] payload = null)
         {
             if (payload == null) payload = new byte[0];
-            if (payloadLength < 0) payloadLength = payload.Length;
-            byte[] reply = new byte[payloadLength + 3];
-            reply[0] = (byte)((payloadLength + 1) >> 8);
-            reply[1] = (byte)(payloadLength + 1);
+            byte[] reply = new byte[payload.Length + 3];
+            reply[0] = (byte)((payload.Length + 1) >> 8);
+            reply[1] = (byte)(payload.Length + 1);
             reply[2] = status;
-            Array.Copy(payload, 0, reply, 3, payloadLength);
+            Array.Copy(payload, 0, reply, 3, payload.Length);
             return reply;
         }
 
