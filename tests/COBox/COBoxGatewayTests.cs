@@ -16,15 +16,14 @@ namespace Tests
         [Fact]
         public void ScanListsTheNodesWithTheirEdsAndNamesANodeWithoutOne()
         {
-            COBoxConfigForm form = Open(WorkMode.LinkMode);
-            try
+            Run(WorkMode.LinkMode, form =>
             {
                 CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
                 Click(form, "toolStripButton_Scan_Click");
                 ScanForm scan = OpenForm<ScanForm>();
                 scan.numericUpDownEnd.Value = 10;
                 Click(scan, "buttonEnsure_Click");
-                Assert.True(WaitFor(() => Messages.Contains("Scan success!")));
+                Assert.True(WaitFor(() => Messages.Contains("Scan success!")), string.Join(" | ", Messages));
                 Pump(200);
                 Assert.Equal(new byte[] { 1, 2, 3 }, bus.Devices.Keys.OrderBy(k => k));
                 Assert.Equal("IO_Demo", bus.Devices[3].CustomName);
@@ -32,18 +31,13 @@ namespace Tests
                 Assert.Contains(Messages, m => m.StartsWith("Node 4: no EDS file") && m.Contains("VendorID=0x0000abcd"));
                 Assert.Equal("[3] IO_Demo", COBoxCfg.COBoxMainInstance.DeviceListFormInstance.dataGridViewDeviceList.Rows[3].Cells[2].Value);
                 Assert.Empty(Errors);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void DownloadReachesOneHundredPercentAndUploadBringsTheNetworkBack()
         {
-            COBoxConfigForm form = Open(WorkMode.LinkMode);
-            try
+            Run(WorkMode.LinkMode, form =>
             {
                 CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
                 ObjLinkForm link = COBoxCfg.COBoxMainInstance.ObjLinkFormInstance;
@@ -54,7 +48,7 @@ namespace Tests
                 ToolStripProgressBar progress = (ToolStripProgressBar)typeof(COBoxConfigForm).GetField("toolStripProgressBarCOMain", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 int highest = 0;
                 Click(form, "toolStripButtonDownloadCfg_Click");
-                Assert.True(WaitFor(() => { highest = Math.Max(highest, progress.Value); return Messages.Contains("Success!"); }));
+                Assert.True(WaitFor(() => { highest = Math.Max(highest, progress.Value); return Messages.Contains("Success!"); }), string.Join(" | ", Messages));
                 Assert.Equal(100, highest);
                 Assert.Equal(0x182u, ReadSdo(1, 0x1400, 1));
                 Assert.Equal(0x20000108u, ReadSdo(1, 0x1600, 1));
@@ -67,18 +61,13 @@ namespace Tests
                 Assert.Equal(2, bus.CobIdPdoMaps[0x182].Count);
                 Assert.Equal("[2] [1800] Input1 ", link.dataGridViewRpdoObjsA.Rows[0].Cells[4].Value);
                 Assert.Empty(Errors);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void NetworkStartsAndStops()
         {
-            COBoxConfigForm form = Open(WorkMode.LinkMode);
-            try
+            Run(WorkMode.LinkMode, form =>
             {
                 Assert.Equal(0x7fu, ReadSdo(1, 0x1f82, 2));
                 Click(form, "toolStripButtonStart_Click");
@@ -87,18 +76,13 @@ namespace Tests
                 Click(form, "toolStripButtonStop_Click");
                 Assert.Equal(4u, ReadSdo(1, 0x1f82, 3));
                 Assert.Empty(Messages);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void SdoIsWrittenAndReadAndAMissingNodeReportsTheGatewaysError()
         {
-            COBoxConfigForm form = Open(WorkMode.LinkMode);
-            try
+            Run(WorkMode.LinkMode, form =>
             {
                 Click(form, "读写SdoSToolStripMenuItem_Click");
                 SdoAccessForm sdo = OpenForm<SdoAccessForm>();
@@ -116,18 +100,13 @@ namespace Tests
                 sdo.numericUpDownNodeId.Value = 9;
                 Click(sdo, "buttonRead_Click");
                 Assert.Equal("Read failed: COBox: Error 504", sdo.labelResult.Text);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void GuardingAndSyncTimesGoOutWithTheDownload()
         {
-            COBoxConfigForm form = Open(WorkMode.LinkMode);
-            try
+            Run(WorkMode.LinkMode, form =>
             {
                 CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
                 AddSlave(form, 2, "IO");
@@ -139,7 +118,7 @@ namespace Tests
                 Click(settings, "buttonEnsure_Click");
 
                 Click(form, "toolStripButtonDownloadCfg_Click");
-                Assert.True(WaitFor(() => Messages.Contains("Success!")));
+                Assert.True(WaitFor(() => Messages.Contains("Success!")), string.Join(" | ", Messages));
                 Assert.Equal(300u, ReadSdo(2, 0x100c, 0));
                 Assert.Equal(3u, ReadSdo(2, 0x100d, 0));
                 Assert.Equal(0x00c80302u, ReadSdo(1, 0x7001, 2));
@@ -151,11 +130,7 @@ namespace Tests
                 Assert.Equal(3, bus.SysInfo.LifeTimeFactor);
                 Assert.Equal(10000u, bus.SysInfo.SyncTime);
                 Assert.Empty(Errors);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
     }
 }

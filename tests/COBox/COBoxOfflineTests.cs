@@ -15,8 +15,7 @@ namespace Tests
         [Fact]
         public void MainWindowShowsTheMasterAndDocksThePdoLinkView()
         {
-            COBoxConfigForm form = Open(WorkMode.EditMode);
-            try
+            Run(WorkMode.EditMode, form =>
             {
                 DeviceListForm list = COBoxCfg.COBoxMainInstance.DeviceListFormInstance;
                 ObjLinkForm link = COBoxCfg.COBoxMainInstance.ObjLinkFormInstance;
@@ -28,18 +27,13 @@ namespace Tests
                 Assert.Equal(DockStyle.Left, list.Dock);
                 Assert.Equal(DockStyle.Fill, link.Dock);
                 Assert.True(list.Visible && link.Visible);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void EdsLibraryTakesACustomEdsFileAndDeletesIt()
         {
-            COBoxConfigForm form = Open(WorkMode.EditMode);
-            try
+            Run(WorkMode.EditMode, form =>
             {
                 FileToChoose = Path.Combine(CommonFolder, "Valve.eds");
                 File.WriteAllText(FileToChoose, File.ReadAllText(Path.Combine(Bin, "DeviceEds", "IO_Demo.eds"))
@@ -57,18 +51,13 @@ namespace Tests
                 Assert.False(File.Exists(EdsLibrary + "/Valve_u.eds"));
                 Assert.Contains("(Valve Module)", Messages.Last());
                 Assert.DoesNotContain("Valve Module", tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void SlavesAreAddedConfiguredClonedAndDeletedAndTheMasterTakesItsRegisterOffsets()
         {
-            COBoxConfigForm form = Open(WorkMode.EditMode);
-            try
+            Run(WorkMode.EditMode, form =>
             {
                 CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
                 DataGridView list = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.dataGridViewDeviceList;
@@ -97,18 +86,13 @@ namespace Tests
                 Assert.Equal(1200u, master.Eds.GetRxPdoPLCMapStartOffset_PELTARO());
                 Assert.Equal("D1200_L", COBoxCfg.COBoxMainInstance.ObjLinkFormInstance.dataGridViewRpdoObjsA.Rows[0].Cells[3].Value);
                 Assert.Empty(Errors);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void PdosAreLinkedMappedAndTheirTransmissionIsSet()
         {
-            COBoxConfigForm form = Open(WorkMode.EditMode);
-            try
+            Run(WorkMode.EditMode, form =>
             {
                 CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
                 ObjLinkForm link = COBoxCfg.COBoxMainInstance.ObjLinkFormInstance;
@@ -152,18 +136,13 @@ namespace Tests
                 Assert.Equal("50", slave.Eds.GetPDOInhibitTime("[1800]"));
                 Assert.Equal("100", slave.Eds.GetPDOEventTime("[1800]"));
                 Assert.Empty(Errors);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
 
         [Fact]
         public void ProjectIsSavedToACocfgFileAndOpenedAgain()
         {
-            COBoxConfigForm form = Open(WorkMode.EditMode);
-            try
+            Run(WorkMode.EditMode, form =>
             {
                 CanBus bus = COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus;
                 ObjLinkForm link = COBoxCfg.COBoxMainInstance.ObjLinkFormInstance;
@@ -184,11 +163,7 @@ namespace Tests
                 Assert.Equal("[3] [1800] Input1 ", link.dataGridViewRpdoObjsA.Rows[0].Cells[4].Value);
                 Assert.Equal("[3] IO", COBoxCfg.COBoxMainInstance.DeviceListFormInstance.dataGridViewDeviceList.Rows[2].Cells[2].Value);
                 Assert.Empty(Errors);
-            }
-            finally
-            {
-                Close(form);
-            }
+            });
         }
     }
 }

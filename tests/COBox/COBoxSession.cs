@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using COBox.COBox配置程序.业务层;
@@ -33,24 +35,63 @@ namespace Tests
         public static Form Host;
         private static readonly HashSet<Form> answered = new HashSet<Form>();
         private static System.Windows.Forms.Timer answerer;
+        private static bool catchingErrors;
         private static Process gateway;
 
-        public static COBoxConfigForm Open(WorkMode mode)
+        /// <summary>
+        /// Runs a test with COBox open, on a UI thread of its own: its dialogs are answered by this session's timer
+        /// only, not by a timer another test left on the test runner's thread.
+        /// </summary>
+        public static void Run(WorkMode mode, Action<COBoxConfigForm> test)
+        {
+            Exception failure = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    COBoxConfigForm form = Open(mode);
+                    try
+                    {
+                        test(form);
+                    }
+                    finally
+                    {
+                        Close(form);
+                    }
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+            {
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
+        private static COBoxConfigForm Open(WorkMode mode)
         {
             CommonFolder = Path.Combine(Path.GetTempPath(), "cobox-test-" + Guid.NewGuid().ToString("N"));
             Run("bash", "\"" + Path.Combine(Bin, "WindowsCommonFolder.sh") + "\" \"" + CommonFolder + "\"");
             Run("bash", "\"" + Path.Combine(Bin, "COBoxEdsLibrary.sh") + "\" \"" + CommonFolder + "\"");
             Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", CommonFolder);
+            // the messages read by the tests are the English ones, also those of the code's worker threads
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             Messages.Clear();
             Errors.Clear();
             AnswerDialog = null;
-            if (answerer == null)
+            if (!catchingErrors)
             {
                 Application.ThreadException += (sender, e) => Errors.Add(e.Exception);
-                answerer = new System.Windows.Forms.Timer { Interval = 50 };
-                answerer.Tick += Answer;
-                answerer.Start();
+                catchingErrors = true;
             }
+            answerer = new System.Windows.Forms.Timer { Interval = 50 };
+            answerer.Tick += Answer;
+            answerer.Start();
             Host = new Form();
             var module = new COBox.COBox(Bin) { MainFormInstance = Host, ScalingInX = 1 };
             COBoxConfigForm form;
@@ -75,7 +116,7 @@ namespace Tests
             return form;
         }
 
-        public static void Close(COBoxConfigForm form)
+        private static void Close(COBoxConfigForm form)
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal == false && f.TopLevel).ToList())
             {
@@ -84,6 +125,7 @@ namespace Tests
             form.Close();
             Pump(100);
             Host.Dispose();
+            answerer.Dispose();
             if (gateway != null)
             {
                 COBox.COBox.Instance.XNet_Comm.CloseXNet();
@@ -92,6 +134,7 @@ namespace Tests
                 gateway = null;
             }
             Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", null);
+            CultureInfo.DefaultThreadCurrentUICulture = null;
             Run("rm", "-rf \"" + CommonFolder + "\"");
         }
 

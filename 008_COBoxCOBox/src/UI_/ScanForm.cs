@@ -67,6 +67,8 @@ namespace COBox.COBox配置程序.UI层
             this.Text = Language.GetString("扫描", "Scan");
             this.ClientSize = new Size(260, 135);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.AcceptButton = this.buttonEnsure;
+            this.CancelButton = this.buttonCancel;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterParent;

@@ -93,6 +93,8 @@ namespace COBox.COBox配置程序.UI层
             this.Text = Language.GetString("系统配置", "System settings");
             this.ClientSize = new Size(310, 215);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.AcceptButton = this.buttonEnsure;
+            this.CancelButton = this.buttonCancel;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterParent;
