@@ -95,6 +95,7 @@ namespace ABox
                         }
                     }
                 }
+                key.Close();//Mono：键不关闭则一直读到第一次打开时的值
             }
             switch (_index)
             {

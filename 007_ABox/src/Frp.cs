@@ -118,11 +118,15 @@ namespace ABox
 
             for (int i = 0; i < pTemp.Length; i++)
             {
-                if (pTemp[i].ProcessName == "frpc_" + str)
+                try
                 {
-                    pTemp[i].Kill();//停止相应的进程。
+                    if (pTemp[i].ProcessName == "frpc_" + str)
+                    {
+                        pTemp[i].Kill();//停止相应的进程。
 
+                    }
                 }
+                catch (InvalidOperationException) { }//Mono：列表中可有已退出而未回收的子进程
 
             }
 

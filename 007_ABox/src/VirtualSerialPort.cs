@@ -199,10 +199,14 @@ namespace ABox
             Process[] ps = Process.GetProcesses();
             foreach (Process p in ps)
             {
-                if (p.ProcessName == "com2tcp")
+                try
                 {
-                    p.Kill();
+                    if (p.ProcessName == "com2tcp")
+                    {
+                        p.Kill();
+                    }
                 }
+                catch (InvalidOperationException) { }//Mono：列表中可有已退出而未回收的子进程
             }
             #endregion
         }
@@ -391,9 +395,11 @@ namespace ABox
                         string value = (string)myReg.GetValue(valueName);
                         if (value == _com)
                         {
+                            myReg.Close();//Mono：键不关闭则一直读到第一次打开时的值
                             return true;
                         }
                     }
+                    myReg.Close();
                 }
                 return false;
             }
@@ -440,6 +446,7 @@ namespace ABox
                                 break;
                         }                        
                     }
+                    myReg.Close();//Mono：键不关闭则一直读到第一次打开时的值
                 }
                 if (bXn0 && bId0 && bXn1 && bId1)
                 {
@@ -510,6 +517,7 @@ namespace ABox
                             bId0 = true;
                         }
                     }
+                    myReg.Close();//Mono：键不关闭则一直读到第一次打开时的值
                 }
                 if (bXn0 && bId0)
                 {
@@ -530,10 +538,14 @@ namespace ABox
             Process[] ps = Process.GetProcesses();
             foreach (Process p in ps)
             {
-                if (p.ProcessName == "setupc")
+                try
                 {
-                    return false;
+                    if (p.ProcessName == "setupc")
+                    {
+                        return false;
+                    }
                 }
+                catch (InvalidOperationException) { }//Mono：列表中可有已退出而未回收的子进程
             }
             return true;
         }

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using CustomListBox;
 using ABox;
@@ -168,6 +170,57 @@ namespace Tests
             finally
             {
                 Stop();
+            }
+        }
+        [Fact]
+        public void OpensTheVirtualSerialPortsWhoseBytesReachTheBoxAndClosesThem()
+        {
+            RunBesideTheModule(GetType(), nameof(VirtualSerialPorts));
+        }
+
+        public static void VirtualSerialPorts()
+        {
+            Start();
+            try
+            {
+                ABoxConfigForm form = Link(true, Id, "12345678");
+                ClickNode(form, "MenuTreeView_NodeMouseClick", Find<TreeView>(form, "MenuTreeView").Nodes.Find("Node_VirtualSerialPort", true)[0]);
+                Find<CheckBox>(form, "IfVirtualSerialPortCheckBox1").Checked = true;
+                string com = Find<ComboBox>(form, "comboBoxVirtualSerialPort1").Text;
+                Click(form, "buttonVirtualSerialEnable_Click");
+                Assert.True(WaitFor(() => form.notifyIconMainForm.Visible && !form.Visible, 60000), string.Join(" | ", Messages));
+                Assert.Single(Process.GetProcessesByName("com2tcp"));
+
+                // what a program writes to the virtual port goes to the box's ttyS1, which sends it back
+                using (FileStream port = new FileStream(Path.Combine(Bin, com), FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+                {
+                    byte[] hello = Encoding.ASCII.GetBytes("hello ABox");
+                    port.Write(hello, 0, hello.Length);
+                    port.Flush();
+                    byte[] echo = new byte[hello.Length];
+                    Task<int> read = Task.Run(() =>
+                    {
+                        int n = 0;
+                        while (n < echo.Length) n += port.Read(echo, n, echo.Length - n);
+                        return n;
+                    });
+                    Assert.True(read.Wait(10000));
+                    Assert.Equal("hello ABox", Encoding.ASCII.GetString(echo));
+                }
+
+                Click(form, "退出虚拟串口ToolStripMenuItem_Click");
+                Assert.True(form.Visible);
+                Assert.False(form.notifyIconMainForm.Visible);
+                Assert.Empty(Process.GetProcessesByName("com2tcp"));
+                Assert.False(File.Exists(Path.Combine(Bin, com)));
+                Assert.Empty(Errors);
+            }
+            finally
+            {
+                Stop();
+                // the port pairs, which stay (as com0com's do) until they are removed
+                Process.Start(new ProcessStartInfo(Path.Combine(Bin, "setupc.exe"), "--silent remove 0") { UseShellExecute = false }).WaitForExit();
+                Process.Start(new ProcessStartInfo(Path.Combine(Bin, "setupc.exe"), "--silent remove 1") { UseShellExecute = false }).WaitForExit();
             }
         }
     }

@@ -43,7 +43,7 @@ namespace Tests
             XNetServerFixture.StopServer();
             CommonFolder = Path.Combine(Path.GetTempPath(), "abox-test-" + Guid.NewGuid().ToString("N"));
             Run("bash", "\"" + Path.Combine(Bin, "WindowsCommonFolder.sh") + "\" \"" + CommonFolder + "\"");
-            Run("bash", "\"" + Path.Combine(Bin, "ABoxBusInfo.sh") + "\" \"" + CommonFolder + "\"");
+            Run("bash", "\"" + Path.Combine(Bin, "ABoxCommonFolder.sh") + "\" \"" + CommonFolder + "\"");
             Environment.SetEnvironmentVariable("WINDOWS_COMMON_FOLDER", CommonFolder);
             // the module loads its image as dllPath + "image\ABox.ico"
             File.Copy(Path.Combine(Bin, "image", "ABox.ico"), Bin + "image\\ABox.ico", true);
@@ -161,11 +161,17 @@ namespace Tests
                 File.Delete(source);
             }
             string output = Path.Combine(Path.GetTempPath(), "abox-job-" + Guid.NewGuid().ToString("N") + ".txt");
-            Process process = Process.Start(new ProcessStartInfo("bash", "-c 'exec mono \"" + runner + "\" Tests.dll " + type.FullName + " " + job + " > \"" + output + "\" 2>&1'")
-                                            { UseShellExecute = false, WorkingDirectory = Bin });
+            string registry = Path.Combine(Path.GetTempPath(), "abox-registry-" + Guid.NewGuid().ToString("N"));
+            ProcessStartInfo start = new ProcessStartInfo("bash", "-c 'exec mono \"" + runner + "\" Tests.dll " + type.FullName + " " + job + " > \"" + output + "\" 2>&1'")
+                                     { UseShellExecute = false, WorkingDirectory = Bin };
+            // a registry of its own (Mono's, where the virtual serial ports are listed); SerialPort opens a pseudo-terminal
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
+            start.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(Bin, "libptyshim.so");
+            Process process = Process.Start(start);
             bool exited = process.WaitForExit(120000);
             string text = File.ReadAllText(output);
             File.Delete(output);
+            Run("rm", "-rf \"" + registry + "\"");
             if (!exited || process.ExitCode != 0)
             {
                 throw new Exception(job + (exited ? " failed" : " did not end") + ":\n" + text);
