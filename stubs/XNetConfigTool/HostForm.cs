@@ -54,6 +54,8 @@ namespace XNetConfigTool
         {
             Application.EnableVisualStyles();
             Application.Run(new HostForm());
+            // the program ends with its window, also when a module's X-Net connection (a foreground thread) is open
+            Environment.Exit(0);
         }
     }
 }
