@@ -41,7 +41,7 @@ namespace Tests
     public class XNetServerTests : IClassFixture<XNetServerFixture>
     {
         const string PlcId = "00100100100010001";      //XD3-PLC (XNetDevices.txt): COM1, password 00000000
-        const string ABoxId = "0010020030a0b0004";     //ABox: Ethernet (port 9), IP 192.168.1.100, password 12345678
+        const string ABoxId = "0010020030a0b0004";     //ABox: Ethernet (port 9), IP 127.0.0.1, password 12345678
 
         static XNet Open()
         {
@@ -84,7 +84,7 @@ namespace Tests
                 xnet.FindDevice("auto", XNetDevice.PLC_XD);
                 Assert.Equal(new[] { 3, 1, 1, 1 }, new int[] { xnet.DeviceInfo.type, xnet.DeviceInfo.serial, xnet.DeviceInfo.model, xnet.DeviceInfo.commNo });
                 xnet.FindDevice(9, ABoxId);
-                Assert.Equal(new[] { 20, 3, 9, 192 * 256 + 168, 1 * 256 + 100 },
+                Assert.Equal(new[] { 20, 3, 9, 127 * 256 + 0, 0 * 256 + 1 },
                              new int[] { xnet.DeviceInfo.type, xnet.DeviceInfo.serial, xnet.DeviceInfo.commNo, xnet.DeviceInfo.net, xnet.DeviceInfo.station });
                 Assert.Equal("Find timeout.", Assert.Throws<Exception>(() => xnet.FindDevice(9, PlcId)).Message);
                 Assert.Equal("Find timeout.", Assert.Throws<Exception>(() => xnet.FindDevice(0xf0, PlcId)).Message);
@@ -189,7 +189,7 @@ namespace Tests
                 Assert.Equal(1, scan[3]);
                 Func<int, int, byte[]> field = (at, length) => scan.Skip(4 + at).Take(length).ToArray();
                 DeviceInfo device = new DeviceInfo(field(0, 10), field(10, 4), field(14, 64), field(78, 2), field(80, 1), field(81, 1));
-                Assert.Equal("001-002-003-0a0b-0004 192.168.1.100 ABox 20 3",
+                Assert.Equal("001-002-003-0a0b-0004 127.0.0.1 ABox 20 3",
                              string.Join(" ", device.DeviceId, device.DeviceIp, device.DeviceName, device.DeviceType, device.DeviceSerial));
             }
             finally

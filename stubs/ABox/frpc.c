@@ -4,7 +4,10 @@
  * the ini (role = visitor) it listens on bind_addr:bind_port; each connection there goes to the frp server at
  * server_addr, announced by one line "server_name sk", and is relayed both ways. The frp server and the box behind
  * it are the box stand-in (stubs/XNetServer/ABoxDevice.cs), which listens on port 7000 (frp's own default port: the
- * ini's server_port 540 is a port under 1024, which needs root). Runs until it is killed (Frp.FrpClose).
+ * ini's server_port 540 is a port under 1024, which needs root). As frpc does, it first logs in to the frp server
+ * ("login", answered "OK") and keeps that connection while it runs: the box stand-in serves its ports on its own IP,
+ * which is 127.0.0.1 here as the visitors' bind_addr is, only while no frpc is logged in, so it lets go of them
+ * before it answers. Runs until it is killed (Frp.FrpClose).
  * The ini's path holds '\' (…\PELTARO\XNET\modules\ABox\rsc\rscc.ini: one file name on Linux), and Mono splits a
  * program's arguments as a POSIX shell does, dropping each '\': the file read is the one of that folder whose name
  * without its '\' is the name given.
@@ -125,14 +128,23 @@ static void *connection(void *argument)
     return NULL;
 }
 
-static void visit(struct visitor *v, int client)
+/* A connection to the frp server, or -1 */
+static int connect_server(void)
 {
     struct sockaddr_in address = { .sin_family = AF_INET, .sin_port = htons(SERVER_PORT) };
     int server = socket(AF_INET, SOCK_STREAM, 0);
     if (inet_pton(AF_INET, server_addr, &address.sin_addr) != 1 || connect(server, (struct sockaddr *)&address, sizeof address) < 0) {
         fprintf(stderr, "frpc: cannot reach the frp server %s:%d\n", server_addr, SERVER_PORT);
-        return;
+        close(server);
+        return -1;
     }
+    return server;
+}
+
+static void visit(struct visitor *v, int client)
+{
+    int server = connect_server();
+    if (server < 0) return;
     char head[300];
     int length = snprintf(head, sizeof head, "%s %s\n", v->server_name, v->sk);
     if (write(server, head, length) == length) relay(client, server);
@@ -145,6 +157,10 @@ int main(int argc, char **argv)
         fprintf(stderr, "usage: frpc -c INI\n");
         return 1;
     }
+    char answer[3];
+    int login = connect_server();   /* kept open until the process ends */
+    if (login >= 0 && (write(login, "login\n", 6) != 6 || read(login, answer, sizeof answer) != sizeof answer))
+        fprintf(stderr, "frpc: the frp server did not answer the login\n");
     struct pollfd fds[MAX_VISITORS];
     int listening = 0;
     for (int i = 0; i < count; i++) {

@@ -16,7 +16,11 @@
 //   packets, each answered "OK_", then "OK_" or "ERR"; a name ending in a version x_y_z (e.g. ABox_1_0_26, the
 //   file name up to its first '.') becomes the software version), ttyS0 / ttyS1 (the serial ports, while
 //   VirtualSerialEnable: they send back what they get) and VPN (while VPNEnable: it sends the VPN's gate and mask
-//   and keeps the session). Its history log is a CSV of what it did;
+//   and keeps the session). Its history log is a CSV of what it did. A connection that sends "login" is an frpc
+//   logging in: the box answers "OK" and, while it stays open, does not serve its ports on its own IP (next item);
+// - the same services on its own IP (XNetDevices.txt), as the module reaches them over the Ethernet link: ttyS0 on
+//   port 1199, ttyS1 on 1200, download on 1201. Its IP is 127.0.0.1 here, the address the frpc visitors bind to the
+//   same ports, so it serves them only while no frpc is logged in;
 // - its VirtualHere USB server, on 127.0.0.1:7575 for the vhui stand-in (stubs/ABox/vhui.c): one request line,
 //   LIST (address, name and user of its USB devices), USE,<address>, STOP USING,<address>, LICENSE SERVER,<licence>
 //   (refused: there is no key here to check a licence against, so none is taken) and LIST LICENSES (none).
@@ -54,6 +58,12 @@ namespace XNetServer
         static readonly string[,] UsbDevices = { { "abox.11", "USB Flash Drive" }, { "abox.12", "USB Serial Converter" }, { "abox.13", "Android Phone" } };
         /// <summary>Addresses of the USB devices in use by the client</summary>
         readonly HashSet<string> usbInUse = new HashSet<string>();
+        /// <summary>Services on the box's own IP, from port 1199 on</summary>
+        static readonly string[] DirectServices = { "ttyS0", "ttyS1", "download" };
+        const int FirstDirectPort = 1199;
+        readonly List<TcpListener> directListeners = new List<TcpListener>();
+        /// <summary>Connections of the frpc clients logged in</summary>
+        int frpcLogins;
 
         public override void Loaded()
         {
@@ -67,6 +77,7 @@ namespace XNetServer
             factoryPassword = Password;
             FactoryReset();
             Log("Power on");
+            ServeDirectly(true);
             Thread server = new Thread(FrpServer);
             server.IsBackground = true;
             server.Start();
@@ -187,6 +198,11 @@ namespace XNetServer
                     NetworkStream stream = client.GetStream();
                     StringBuilder head = new StringBuilder();
                     for (int c = stream.ReadByte(); c >= 0 && c != '\n'; c = stream.ReadByte()) head.Append((char)c);
+                    if (head.ToString() == "login")
+                    {
+                        Login(stream);
+                        return;
+                    }
                     string[] visit = head.ToString().Split(' ');
                     string idHex = BitConverter.ToString(IdBytes, 0, 8).Replace("-", "").ToLower();
                     if (visit.Length != 2 || !visit[0].StartsWith(idHex + "_") || visit[1] != Password)
@@ -196,23 +212,125 @@ namespace XNetServer
                     }
                     string service = visit[0].Substring(idHex.Length + 1);
                     Console.WriteLine("ABox " + Id + ": frp visitor of " + service);
-                    switch (service)
-                    {
-                        case "download":
-                            Download(stream);
-                            break;
-                        case "ttyS0":
-                        case "ttyS1":
-                            if (virtualSerialEnabled) stream.CopyTo(stream);
-                            break;
-                        case "VPN":
-                            if (vpnEnabled) Vpn(stream);
-                            break;
-                    }
+                    Service(stream, service);
                 }
                 catch (IOException)
                 {
                 }
+            }
+        }
+
+        void Service(Stream stream, string service)
+        {
+            switch (service)
+            {
+                case "download":
+                    Download(stream);
+                    break;
+                case "ttyS0":
+                case "ttyS1":
+                    if (virtualSerialEnabled) stream.CopyTo(stream);
+                    break;
+                case "VPN":
+                    if (vpnEnabled) Vpn(stream);
+                    break;
+            }
+        }
+
+        /// <summary>An frpc logged in: its visitors take the box's ports on 127.0.0.1 until its connection ends</summary>
+        void Login(Stream stream)
+        {
+            lock (directListeners)
+            {
+                if (frpcLogins++ == 0) ServeDirectly(false);
+            }
+            try
+            {
+                stream.Write(Encoding.ASCII.GetBytes("OK\n"), 0, 3);
+                while (stream.Read(new byte[256], 0, 256) > 0)
+                {
+                }
+            }
+            finally
+            {
+                lock (directListeners)
+                {
+                    if (--frpcLogins == 0) ServeDirectly(true);
+                }
+            }
+        }
+
+        /// <summary>Starts or stops serving on the box's own IP (DirectServices)</summary>
+        void ServeDirectly(bool serve)
+        {
+            lock (directListeners)
+            {
+                foreach (TcpListener listener in directListeners) listener.Stop();
+                directListeners.Clear();
+                for (int i = 0; serve && Ip != null && i < DirectServices.Length; i++)
+                {
+                    TcpListener listener = new TcpListener(new IPAddress(Ip), FirstDirectPort + i);
+                    if (!Start(listener)) continue;
+                    directListeners.Add(listener);
+                    string service = DirectServices[i];
+                    Thread thread = new Thread(() => AcceptDirectly(listener, service));
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+            }
+        }
+
+        /// <summary>Starts a listener, trying for a second: a killed frpc may close its login before its visitors' ports</summary>
+        bool Start(TcpListener listener)
+        {
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    listener.Start();
+                    return true;
+                }
+                catch (SocketException ex)
+                {
+                    if (attempt == 20)
+                    {
+                        Console.Error.WriteLine("ABox " + Id + ": cannot serve on " + listener.LocalEndpoint + ": " + ex.Message);
+                        return false;
+                    }
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        void AcceptDirectly(TcpListener listener, string service)
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch (Exception)   //stopped (ServeDirectly)
+                {
+                    return;
+                }
+                Thread thread = new Thread(() =>
+                {
+                    using (client)
+                    {
+                        try
+                        {
+                            Service(client.GetStream(), service);
+                        }
+                        catch (IOException)
+                        {
+                        }
+                    }
+                });
+                thread.IsBackground = true;
+                thread.Start();
             }
         }
 
