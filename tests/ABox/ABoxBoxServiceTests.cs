@@ -14,7 +14,10 @@ using static Tests.ABoxSession;
 
 namespace Tests
 {
-    /// <summary>The box's own services, reached through the frpc stand-in, which the code starts beside the module</summary>
+    /// <summary>
+    /// The box's own services, reached through the frpc stand-in, which the code starts beside the module, or over
+    /// the Ethernet link on the box's IP (127.0.0.1)
+    /// </summary>
     [Collection("ABox")]
     public class ABoxBoxServiceTests
     {
@@ -47,27 +50,36 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void UpdatesTheFirmwareFromAFileAndRefusesOneWithoutMd5Info()
+        [Theory]
+        [InlineData(nameof(UpdateFirmwareRemotely))]
+        [InlineData(nameof(UpdateFirmwareLocally))]
+        public void UpdatesTheFirmwareFromAFileAndRefusesOneWithoutMd5Info(string job)
         {
-            RunBesideTheModule(GetType(), nameof(UpdateFirmware));
+            RunBesideTheModule(GetType(), job);
         }
 
-        public static void UpdateFirmware()
+        public static void UpdateFirmwareRemotely() => UpdateFirmware(true);
+
+        public static void UpdateFirmwareLocally() => UpdateFirmware(false);
+
+        static void UpdateFirmware(bool remote)
         {
             Start();
             try
             {
-                ABoxConfigForm form = Link(true, Id, "12345678");
+                ABoxConfigForm form = Link(remote, Id, "12345678");
                 string folder = Path.Combine(CommonFolder, "firmware");
                 Directory.CreateDirectory(folder);
                 FileToChoose = Path.Combine(folder, "ABox_1_0_26.abinx");
                 byte[] image = new byte[2500];
                 new Random(1).NextBytes(image);
                 File.WriteAllBytes(FileToChoose, image);
-                Click(form, "ABoxUpdateButton_Click");
-                Assert.Equal("Could not find file \"" + Path.Combine(folder, "md5.info") + "\"", Messages.Last());
-                Assert.True(form.Enabled);
+                if (remote)
+                {
+                    Click(form, "ABoxUpdateButton_Click");
+                    Assert.Equal("Could not find file \"" + Path.Combine(folder, "md5.info") + "\"", Messages.Last());
+                    Assert.True(form.Enabled);
+                }
 
                 File.WriteAllText(Path.Combine(folder, "md5.info"), string.Concat(MD5.Create().ComputeHash(image).Select(b => b.ToString("x2"))));
                 Click(form, "ABoxUpdateButton_Click");
@@ -172,18 +184,24 @@ namespace Tests
                 Stop();
             }
         }
-        [Fact]
-        public void OpensTheVirtualSerialPortsWhoseBytesReachTheBoxAndClosesThem()
+        [Theory]
+        [InlineData(nameof(VirtualSerialPortsRemotely))]
+        [InlineData(nameof(VirtualSerialPortsLocally))]
+        public void OpensTheVirtualSerialPortsWhoseBytesReachTheBoxAndClosesThem(string job)
         {
-            RunBesideTheModule(GetType(), nameof(VirtualSerialPorts));
+            RunBesideTheModule(GetType(), job);
         }
 
-        public static void VirtualSerialPorts()
+        public static void VirtualSerialPortsRemotely() => VirtualSerialPorts(true);
+
+        public static void VirtualSerialPortsLocally() => VirtualSerialPorts(false);
+
+        static void VirtualSerialPorts(bool remote)
         {
             Start();
             try
             {
-                ABoxConfigForm form = Link(true, Id, "12345678");
+                ABoxConfigForm form = Link(remote, Id, "12345678");
                 ClickNode(form, "MenuTreeView_NodeMouseClick", Find<TreeView>(form, "MenuTreeView").Nodes.Find("Node_VirtualSerialPort", true)[0]);
                 Find<CheckBox>(form, "IfVirtualSerialPortCheckBox1").Checked = true;
                 string com = Find<ComboBox>(form, "comboBoxVirtualSerialPort1").Text;
