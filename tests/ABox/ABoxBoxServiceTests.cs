@@ -10,6 +10,7 @@ using CustomListBox;
 using ABox;
 using XNetClient;
 using Xunit;
+using static Tests.FormDriver;
 using static Tests.ABoxSession;
 
 namespace Tests

@@ -6,6 +6,7 @@ using ABox;
 using IPBox;
 using XNetClient;
 using Xunit;
+using static Tests.FormDriver;
 using static Tests.ABoxSession;
 
 namespace Tests

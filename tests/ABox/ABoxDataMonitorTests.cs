@@ -4,6 +4,7 @@ using System.Xml;
 using ABox;
 using IPBox;
 using Xunit;
+using static Tests.FormDriver;
 using static Tests.ABoxSession;
 
 namespace Tests

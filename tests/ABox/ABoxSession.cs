@@ -20,7 +20,7 @@ namespace Tests
     /// answers), the link form. A timer on the UI thread answers what the code shows modally: message boxes (OK,
     /// text kept in Messages) and file dialogs (FileToChoose).
     /// </summary>
-    static class ABoxSession
+    class ABoxSession : FormDriver
     {
         /// <summary>The ABox of XNetDevices.txt (Ethernet, password 12345678)</summary>
         public const string Id = "0010020030a0b0004";
@@ -178,49 +178,10 @@ namespace Tests
             }
         }
 
-        /// <summary>Lets the UI thread work for a while (events, BeginInvoke, timers).</summary>
-        public static void Pump(int milliseconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        public static bool WaitFor(Func<bool> done, int milliseconds = 10000)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < milliseconds)
-            {
-                Pump(20);
-            }
-            return done();
-        }
-
-        public static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
-        /// <summary>Calls an event handler of a form, as a click on its control does.</summary>
-        public static void Click(object form, string handler, EventArgs e = null)
-        {
-            MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            method.Invoke(form, new object[] { form, e ?? EventArgs.Empty });
-        }
-
         /// <summary>Clicks a node of a tree view, as the user does.</summary>
         public static void ClickNode(Form form, string handler, TreeNode node)
         {
             Click(form, handler, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
-        }
-
-        /// <summary>The last window of a type that the code opened.</summary>
-        public static T OpenForm<T>() where T : Form
-        {
-            return Application.OpenForms.OfType<T>().Last();
         }
 
         private static void Answer(object sender, EventArgs e)
@@ -250,17 +211,6 @@ namespace Tests
                     Form dialog = f;
                     f.BeginInvoke((Action)(() => AnswerDialog(dialog)));   //not in this tick: the answer may show a message box
                 }
-            }
-        }
-
-        private static void Run(string file, string arguments)
-        {
-            Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardError = true });
-            string error = process.StandardError.ReadToEnd();
-            process.WaitForExit();
-            if (process.ExitCode != 0)
-            {
-                throw new Exception(file + " " + arguments + ": " + error);
             }
         }
     }

@@ -5,6 +5,7 @@ using COBox.COBox配置程序.数据层;
 using COBox.COBox配置程序.UI层;
 using I_Mdls;
 using Xunit;
+using static Tests.FormDriver;
 using static Tests.COBoxSession;
 
 namespace Tests

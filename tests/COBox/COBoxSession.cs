@@ -22,7 +22,7 @@ namespace Tests
     /// A timer on the UI thread answers what the code shows modally: message boxes (OK, text kept in Messages),
     /// file dialogs (FileToChoose) and the code's own dialogs (AnswerDialog).
     /// </summary>
-    static class COBoxSession
+    class COBoxSession : FormDriver
     {
         public static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         public static string CommonFolder;
@@ -138,40 +138,6 @@ namespace Tests
             Run("rm", "-rf \"" + CommonFolder + "\"");
         }
 
-        /// <summary>Lets the UI thread work for a while (events, BeginInvoke, timers).</summary>
-        public static void Pump(int milliseconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        public static bool WaitFor(Func<bool> done, int milliseconds = 10000)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < milliseconds)
-            {
-                Pump(20);
-            }
-            return done();
-        }
-
-        public static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
-        /// <summary>Calls an event handler of a form, as a click on its control does.</summary>
-        public static void Click(object form, string handler, EventArgs e = null)
-        {
-            MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            ParameterInfo[] parameters = method.GetParameters();
-            method.Invoke(form, new object[] { form, e ?? (parameters[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null) });
-        }
-
         /// <summary>Adds the demo slave from the EDS library, as the add-device window does.</summary>
         public static Device AddSlave(COBoxConfigForm form, byte nodeId, string name)
         {
@@ -202,11 +168,6 @@ namespace Tests
             Click(list, handler);
         }
 
-        public static T OpenForm<T>() where T : Form
-        {
-            return Application.OpenForms.OfType<T>().Last();
-        }
-
         private static void Answer(object sender, EventArgs e)
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
@@ -233,17 +194,6 @@ namespace Tests
                     answered.Add(f);
                     AnswerDialog(f);
                 }
-            }
-        }
-
-        private static void Run(string file, string arguments)
-        {
-            Process process = Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardError = true });
-            string error = process.StandardError.ReadToEnd();
-            process.WaitForExit();
-            if (process.ExitCode != 0)
-            {
-                throw new Exception(file + " " + arguments + ": " + error);
             }
         }
     }
