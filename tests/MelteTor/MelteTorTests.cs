@@ -126,6 +126,43 @@ namespace Tests.MelteTor
         }
 
         [Fact]
+        public void MainFormGoesBackToItsSerialPortForATypeWithoutEthernet()
+        {
+            string port = System.IO.Ports.SerialPort.GetPortNames().FirstOrDefault() ?? "";
+            Appconfig.ToolMode = E_ProgressType.PLC;
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                // the communication dialog, answered as a user does: Eth, an IP, OK
+                System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+                answer.Tick += (sender, e) =>
+                {
+                    ConfigParaFrom dlg = Application.OpenForms.OfType<ConfigParaFrom>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null) return;
+                    answer.Stop();
+                    Field<ComboBox>(dlg, "commPortCbx").Text = "Eth";
+                    Field<TextBox>(dlg, "ipAddrTxt").Text = "127.0.0.1";
+                    Field<Button>(dlg, "btnOK").PerformClick();
+                };
+                answer.Start();
+                Field<Button>(form, "btnCommPara").PerformClick();
+                answer.Dispose();
+                Label commPara = Field<Label>(form, "commParaLab");
+                Assert.Equal("Eth  127.0.0.1", commPara.Text);
+
+                Field<ComboBox>(form, "devTypeCbx").SelectedItem = E_ProgressType.ServoMotor;
+                Assert.Equal(port + "  115200", commPara.Text);
+                if (port == "") return;    // no serial port on this machine: Start has none to open
+                Field<TextBox>(form, "fileTxt").Text = System.IO.Path.GetTempFileName();
+                Field<Button>(form, "btnStart").PerformClick();
+                Assert.True(FormDriver.WaitFor(() => Field<Button>(form, "btnStart").Enabled, 30000));
+                object protocol = Field<object>(Field<object>(form, "_mainProgress"), "_protocol");
+                Assert.Equal(port, Field<System.IO.Ports.SerialPort>(protocol, "_serialPort").PortName);
+                Assert.DoesNotContain(new NullReferenceException().Message, Field<TextBox>(form, "logTxt").Text);
+            }
+        }
+
+        [Fact]
         public void ConfigParaFromKeepsTheChosenPortAndRefusesMissingInput()
         {
             using (ConfigParaFrom dlg = new ConfigParaFrom(E_ProgressType.PLC, "Eth", 9600, "not an ip"))

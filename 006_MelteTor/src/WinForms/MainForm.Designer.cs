@@ -42,6 +42,7 @@ namespace MelteTor.WinForms
             this.devTypeCbx.Name = "devTypeCbx";
             this.devTypeCbx.Size = new System.Drawing.Size(160, 20);
             this.devTypeCbx.TabIndex = 0;
+            this.devTypeCbx.SelectedIndexChanged += new System.EventHandler(this.devTypeCbx_SelectedIndexChanged);
             // 
             // commParaTitleLab
             // 

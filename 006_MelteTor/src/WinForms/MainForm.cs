@@ -15,6 +15,9 @@ namespace MelteTor.WinForms
     {
         private readonly MainProgress _mainProgress;
 
+        /// <summary>启动时的串口：设备类型不提供网口时改用它</summary>
+        private readonly string _serialPortName;
+
         private string _commPortName;
 
         private int _baudRate = 115200;
@@ -28,7 +31,8 @@ namespace MelteTor.WinForms
             this.InitializeComponent();
 
             string[] portNames = SerialPort.GetPortNames();
-            this._commPortName = portNames.Length > 0 ? portNames[0] : "";
+            this._serialPortName = portNames.Length > 0 ? portNames[0] : "";
+            this._commPortName = this._serialPortName;
 
             this._mainProgress = new MainProgress(this.ShowLog, this.SetPgValueMax, this.ReportPgValue);
 
@@ -53,6 +57,16 @@ namespace MelteTor.WinForms
             this.commParaLab.Text = this._commPortName == "Eth"
                 ? "Eth  " + this._ipAddr
                 : this._commPortName + "  " + this._baudRate;
+        }
+
+        private void devTypeCbx_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // 通讯参数对话框只对PLC与LD提供网口（ConfigParaFrom.GetComList）
+            if (this._commPortName == "Eth" && this.ProgressType != E_ProgressType.PLC && this.ProgressType != E_ProgressType.LD)
+            {
+                this._commPortName = this._serialPortName;
+                this.ShowCommPara();
+            }
         }
 
         private void btnCommPara_Click(object sender, EventArgs e)
