@@ -294,6 +294,12 @@ namespace ABox
             InitializeComponent();
             NameNodesFromTag(MenuTreeView.Nodes);
             NameNodesFromTag(treeViewDataMonitoring.Nodes);
+            if (Type.GetType("Mono.Runtime") != null)//Mono的DataGridView按Delete键直接删行，不引发UserDeletingRow：改由KeyDown交给其处理
+            {
+                CommandDataGridViewDevice.AllowUserToDeleteRows = dataGridViewAllCmd.AllowUserToDeleteRows = false;
+                CommandDataGridViewDevice.KeyDown += (s, e) => { if (e.KeyCode == Keys.Delete) CommandDataGridViewDevice_UserDeletingRow(s, new DataGridViewRowCancelEventArgs(CommandDataGridViewDevice.CurrentRow)); };
+                dataGridViewAllCmd.KeyDown += (s, e) => { if (e.KeyCode == Keys.Delete) dataGridViewAllCmd_UserDeletingRow(s, new DataGridViewRowCancelEventArgs(dataGridViewAllCmd.CurrentRow)); };
+            }
         }
         /// <summary>
         /// Mono读取资源中的TreeNode时不还原Name：资源把节点名同时存于Tag，这里还原

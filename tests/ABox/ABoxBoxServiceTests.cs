@@ -83,8 +83,10 @@ namespace Tests
                 }
 
                 File.WriteAllText(Path.Combine(folder, "md5.info"), string.Concat(MD5.Create().ComputeHash(image).Select(b => b.ToString("x2"))));
+                ReadingTime = 1000;     // the success message is still up when the update's progress window is done
                 Click(form, "ABoxUpdateButton_Click");
                 Assert.True(WaitFor(() => Messages.Contains("Update success,Restart takes effect") && form.Enabled));
+                Assert.True(WaitFor(() => !Application.OpenForms.OfType<ProcessWin.ProcessForm>().Any(), 2000));
                 XNet box = Box();
                 ushort[] sysPara = new ushort[110];
                 box.ReadRegs(XNetRegs.XNET_Reg_SYSPara, 0, sysPara);

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ABox;
@@ -72,6 +74,16 @@ namespace Tests
             return OpenForm<ABoxAddCommandForm>();
         }
 
+        /// <summary>Selects a row and presses Delete: the key goes through the grid's key processing.</summary>
+        static void PressDelete(DataGridView grid, int row)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[0];
+            grid.ClearSelection();
+            grid.Rows[row].Selected = true;
+            Message keyDown = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);   // WM_KEYDOWN
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { keyDown });
+        }
+
         static string[] Row(DataGridView grid, int row)
         {
             return grid.Rows[row].Cells.Cast<DataGridViewCell>().Take(5).Select(c => c.Value.ToString()).ToArray();
@@ -114,9 +126,7 @@ namespace Tests
                 Click(form, "CommandDataGridViewDevice_CellMouseDoubleClick", new DataGridViewCellMouseEventArgs(0, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
                 Command(OpenForm<ABoxAddCommandForm>(), "Volts", "Word", "_4x", "100", 4);
                 Assert.Equal(new[] { "Volts", "ModbusRtu", "_4x100", "4", "D(0-3)" }, Row(grid, 0));
-                grid.ClearSelection();
-                grid.Rows[1].Selected = true;
-                Click(form, "CommandDataGridViewDevice_UserDeletingRow", new DataGridViewRowCancelEventArgs(grid.Rows[1]));
+                PressDelete(grid, 1);
                 Assert.Equal(1, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
 
                 // edit the serial device: its commands follow
@@ -129,7 +139,7 @@ namespace Tests
                 Click(edit, "buttonEnsure_Click");
                 Assert.Equal("Meter2 5", meter.Text + " " + ((DeviceNodeTag)meter.Tag).deviceAddr);
                 ClickNode(form, "treeViewDataMonitoring_NodeMouseClick", tree.Nodes["Node_All"]);
-                Assert.Equal("Meter2", form.dataGridViewAllCmd.Rows[0].Cells[0].Value);
+                Assert.Equal(new object[] { "Meter2" }, form.dataGridViewAllCmd.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
 
                 // an Ethernet device: a name in use is refused; add, edit its IP, delete it
                 AddEthDevice(form, eth, "Meter2", "127.0.0.1");
@@ -169,6 +179,9 @@ namespace Tests
                 Command(AddCommand(form, meter), "Relay", "Bit", "_0x", "0", 4);
                 TreeNode drive = AddEthDevice(form, tree.Nodes["Node_InterfaceEth"], "Drive", "127.0.0.1");
                 Command(AddCommand(form, drive), "Speed", "DWord", "_4x", "0", 1);
+                Command(AddCommand(form, drive), "Torque", "Word", "_4x", "4", 1);
+                ClickNode(form, "treeViewDataMonitoring_NodeMouseClick", tree.Nodes["Node_All"]);
+                PressDelete(form.dataGridViewAllCmd, 3);
                 Click(form, "buttonEnableDataMonitor_Click");
                 Assert.Equal("Success.", Messages.Last());
 

@@ -31,6 +31,9 @@ namespace Tests
         public static string FileToChoose;
         /// <summary>Answers the code's own modal dialogs.</summary>
         public static Action<Form> AnswerDialog;
+        /// <summary>How long a message box stays up before it is answered, as a user reads it.</summary>
+        public static int ReadingTime;
+        private static readonly Dictionary<Form, DateTime> shown = new Dictionary<Form, DateTime>();
         public static Form Host;
         public static ABox.ABox Module;
         private static readonly HashSet<Form> answered = new HashSet<Form>();
@@ -195,6 +198,8 @@ namespace Tests
                 string type = f.GetType().Name;
                 if (type == "MessageBoxForm")
                 {
+                    if (!shown.ContainsKey(f)) shown[f] = DateTime.Now;
+                    if ((DateTime.Now - shown[f]).TotalMilliseconds < ReadingTime) continue;
                     answered.Add(f);
                     Messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
                     f.Controls.OfType<Button>().First().PerformClick();

@@ -77,8 +77,7 @@ namespace ProcessWin
                 case E_State.ERROR:
                 case E_State.error:
                 case E_State.Error:
-                    timerRefresh.Enabled = false;
-                    Close();
+                    Close();    //不停定时器：有模态窗口（如消息框）时Mono不关闭，下次再关
                     break;
             }
         }
