@@ -67,23 +67,23 @@ namespace Tests
                 Assert.Equal(0x185u, slave.Eds.GetCobId("[1800]", slave.NodeID));
 
                 AnswerDialog = f => { Find<TextBox>(f, "textBoxDeviceName").Text = "Pumps"; Find<Button>(f, "buttonEnsure").PerformClick(); };
-                DeviceMenu("配置ToolStripMenuItem_Click_DGV", slave);
+                DeviceMenu("配置ToolStripMenuItem", slave);
                 Assert.Equal("[5] Pumps", list.Rows[2].Cells[2].Value);
 
                 AnswerDialog = f => Find<Button>(f, "buttonEnsure").PerformClick();
-                DeviceMenu("克隆从站ToolStripMenuItem_Click_DGV", slave);
+                DeviceMenu("克隆从站ToolStripMenuItem", slave);
                 Device clone = bus.Devices[2];
                 Assert.Equal("Pumps", clone.CustomName);
                 Assert.Equal(0x182u, clone.Eds.GetCobId("[1800]", clone.NodeID));
                 Assert.Equal(4, list.Rows.Count);
 
-                DeviceMenu("删除ToolStripMenuItem_Click_DGV", slave);
+                DeviceMenu("删除ToolStripMenuItem", slave);
                 Assert.Equal(new byte[] { 1, 2 }, bus.Devices.Keys.OrderBy(k => k));
                 Assert.Equal(3, list.Rows.Count);
 
                 Device master = bus.Devices[1];
                 AnswerDialog = f => { Find<NumericUpDown>(f, "numericUpDownRxPDOMapStartOffset").Value = 1200; Find<Button>(f, "buttonEnsure").PerformClick(); };
-                DeviceMenu("配置ToolStripMenuItem_Click_DGV", master);
+                DeviceMenu("配置ToolStripMenuItem", master);
                 Assert.Equal(1200u, master.Eds.GetRxPdoPLCMapStartOffset_PELTARO());
                 Assert.Equal("D1200_L", COBoxCfg.COBoxMainInstance.ObjLinkFormInstance.dataGridViewRpdoObjsA.Rows[0].Cells[3].Value);
                 Assert.Empty(Errors);

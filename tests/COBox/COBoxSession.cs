@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -159,13 +160,18 @@ namespace Tests
             return (uint)EDS.GetValueFromArray(7, ack.Content[0].Value);
         }
 
-        /// <summary>Runs a command of the device list's context menu on the row of a device.</summary>
-        public static void DeviceMenu(string handler, Device device)
+        /// <summary>Runs an item of the device list's context menu on the row of a device: right button down on the row, then the item.</summary>
+        public static void DeviceMenu(string item, Device device)
         {
             DeviceListForm list = COBoxCfg.COBoxMainInstance.DeviceListFormInstance;
-            list.dataGridViewDeviceList.ClearSelection();
-            list.dataGridViewDeviceList.Rows.Cast<DataGridViewRow>().Single(r => r.Tag == device).Selected = true;
-            Click(list, handler);
+            DataGridView grid = list.dataGridViewDeviceList;
+            Rectangle cell = grid.GetCellDisplayRectangle(2, grid.Rows.Cast<DataGridViewRow>().Single(r => r.Tag == device).Index, false);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
+            if (!list.contextMenuStripDeviceNode.Visible)
+            {
+                throw new Exception("no menu on the row of " + device.UIName);
+            }
+            list.contextMenuStripDeviceNode.Items[item].PerformClick();
         }
 
         private static void Answer(object sender, EventArgs e)

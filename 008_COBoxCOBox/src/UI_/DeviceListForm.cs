@@ -128,6 +128,10 @@ namespace COBox.COBox配置程序.UI层
             {
                 dataGridViewDeviceList.ClearSelection();
                 dataGridViewDeviceList.Rows[e.RowIndex].Selected = true;
+                if (Type.GetType("Mono.Runtime") != null && dataGridViewDeviceList.Rows[e.RowIndex].ContextMenuStrip != null)//Mono不弹出行的右键菜单
+                {
+                    dataGridViewDeviceList.Rows[e.RowIndex].ContextMenuStrip.Show(Cursor.Position);
+                }
             }
         }
 
