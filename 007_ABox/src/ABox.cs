@@ -79,7 +79,7 @@ namespace ABox
         private bool OtherXNetConfigToolIsRunning()
         {
             int num = 0;
-            var pros = Process.GetProcesses();
+            var pros = Process.GetProcessesByName("XNetConfigTool");
             foreach (Process p in pros)
             {
                 // 专用于ABox的XNetConfigTool.exe 故检测XNetConfigTool进程数量

@@ -26,7 +26,7 @@ namespace ABox
         /// </summary>
         public static void CloseVPN()
         {
-            foreach (Process p in Process.GetProcesses())
+            foreach (Process p in Process.GetProcessesByName("openvpn"))
             {
                 if (p.ProcessName == "openvpn")
                 {

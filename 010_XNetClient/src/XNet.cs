@@ -141,7 +141,7 @@ namespace XNetClient
         /// <summary>判断服务器进程是否启动</summary>
         public static bool IfServerIsRunning()
         {
-            System.Diagnostics.Process[] myProc = System.Diagnostics.Process.GetProcesses();
+            System.Diagnostics.Process[] myProc = System.Diagnostics.Process.GetProcessesByName("X_Net_Windows");
             foreach (System.Diagnostics.Process item in myProc)
             {
                 if (item.ProcessName == "X_Net_Windows")
@@ -158,7 +158,7 @@ namespace XNetClient
         public void CloseServer()
         {
             CloseXNet();
-            System.Diagnostics.Process[] myProc = System.Diagnostics.Process.GetProcesses();
+            System.Diagnostics.Process[] myProc = System.Diagnostics.Process.GetProcessesByName("X_Net_Windows");
             foreach (System.Diagnostics.Process item in myProc)
             {
                 if (item.ProcessName == "X_Net_Windows")

@@ -28,9 +28,20 @@ namespace Tests.MelteTor
             string table = "/proc/net/" + link;
             for (int i = 0; i < 200; i++)
             {
-                if (link == "pty" ? File.Exists(Port) : File.ReadAllText(table).Contains(":1388 ")) return;
+                if (link == "pty" ? File.Exists(Port) : Listening(table)) return;
                 Thread.Sleep(25);
             }
+        }
+
+        /// <summary>Whether a socket of /proc/net/udp or tcp has local port 5000; for tcp it must listen (state 0A), not be an earlier connection in TIME_WAIT</summary>
+        private static bool Listening(string table)
+        {
+            foreach (string line in File.ReadAllLines(table))
+            {
+                string[] fields = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (fields[1].EndsWith(":1388") && (table.EndsWith("udp") || fields[3] == "0A")) return true;
+            }
+            return false;
         }
 
         /// <summary>A file of the test's own in the stand-in's folder</summary>
