@@ -115,30 +115,14 @@ namespace CanControlAPI
         
         public uint CC_CanOpenMasterSDOW(CC_SDOInfo SDOWParam)
         {
-            uint size;
-            byte[] data = EncodeValue((DataType)SDOWParam.DataType, SDOWParam.value, out size);
-            byte[] request = data == null ? null : BuildSdoRequest(SDOWParam._NodeId, SDOWParam._Index, SDOWParam._SubIndex, (ushort)size, 0, false, 0, data);
-            if (request != null)
-            {
-                request[RequestHeadLength + 14] = (byte)(SDOWParam.isMaster ? 1 : 0);
-                WriteUInt32(request, RequestHeadLength + 15, SDOWParam.DeviceTypeCode); //非0时由网关核对设备类型
-            }
-            byte[] answer = request == null ? null : SendRequest(SDOWParam._Station, SO_Type.CO_SO_SdoWrite, SO_Type.USER_CANOPEN_SDOWRITE_FILE, request);
+            byte[] answer = SendSdoRequest(SDOWParam, SDOWParam.value, false);
             SDOWParam.ResultCode = ParseResult(answer);
             return SDOWParam.ResultCode;
         }
         
         public uint CC_CanOpenMasterSDOR(ref CC_SDOInfo SDORpara)
         {
-            uint size;
-            byte[] data = EncodeValue((DataType)SDORpara.DataType, 0, out size);
-            byte[] request = data == null ? null : BuildSdoRequest(SDORpara._NodeId, SDORpara._Index, SDORpara._SubIndex, (ushort)size, 0, true, 0, data);
-            if (request != null)
-            {
-                request[RequestHeadLength + 14] = (byte)(SDORpara.isMaster ? 1 : 0);
-                WriteUInt32(request, RequestHeadLength + 15, SDORpara.DeviceTypeCode); //非0时由网关核对设备类型
-            }
-            byte[] answer = request == null ? null : SendRequest(SDORpara._Station, SO_Type.CO_SO_SdoRead, SO_Type.USER_CANOPEN_SDOREAD_FILE, request);
+            byte[] answer = SendSdoRequest(SDORpara, 0, true);
             SDORpara.ResultCode = ParseResult(answer);
             SdoFrame frame;
             uint nextOffset;
@@ -147,6 +131,22 @@ namespace CanControlAPI
             else if (SDORpara.ResultCode == 0)
                 SDORpara.ResultCode = ParseResult(null);
             return SDORpara.ResultCode;
+        }
+
+        /// <summary>
+        /// 发送一条SDO读/写请求（带主站标志与设备类型码），返回应答；数据类型不支持时返回null
+        /// </summary>
+        private byte[] SendSdoRequest(CC_SDOInfo sdo, uint value, bool isRead)
+        {
+            uint size;
+            byte[] data = EncodeValue((DataType)sdo.DataType, value, out size);
+            byte[] request = data == null ? null : BuildSdoRequest(sdo._NodeId, sdo._Index, sdo._SubIndex, (ushort)size, 0, isRead, 0, data);
+            if (request == null)
+                return null;
+            request[RequestHeadLength + 14] = (byte)(sdo.isMaster ? 1 : 0);
+            WriteUInt32(request, RequestHeadLength + 15, sdo.DeviceTypeCode); //非0时由网关核对设备类型
+            return isRead ? SendRequest(sdo._Station, SO_Type.CO_SO_SdoRead, SO_Type.USER_CANOPEN_SDOREAD_FILE, request)
+                          : SendRequest(sdo._Station, SO_Type.CO_SO_SdoWrite, SO_Type.USER_CANOPEN_SDOWRITE_FILE, request);
         }
         
         private uint ParseResult(byte[] data)

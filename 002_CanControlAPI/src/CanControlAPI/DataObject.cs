@@ -48,12 +48,11 @@ namespace CanControlAPI
         /// PDO 通讯配置
         /// </summary>
         public List<PdoCommPara> CommLst;
-    }
-    public class SlaveDevice : CanDevice
-    {
-        public ProtectInfo ProtectInfo;
-        public SlaveDevice() { }
-        public SlaveDevice(CanDevice dev)
+        public CanDevice() { }
+        /// <summary>
+        /// 复制设备信息（转为主站或从站）
+        /// </summary>
+        protected CanDevice(CanDevice dev)
         {
             NodeId = dev.NodeId;
             DevInfo = dev.DevInfo;
@@ -61,20 +60,19 @@ namespace CanControlAPI
             MapLst = dev.MapLst;
             CommLst = dev.CommLst;
         }
+    }
+    public class SlaveDevice : CanDevice
+    {
+        public ProtectInfo ProtectInfo;
+        public SlaveDevice() { }
+        public SlaveDevice(CanDevice dev) : base(dev) { }
     }
     public class MasterDevice : CanDevice
     {
         public MasterAddrMapInfo AddrMapInfo;
         public int SynPeriod;
         public MasterDevice() { }
-        public MasterDevice(CanDevice dev)
-        {
-            NodeId = dev.NodeId;
-            DevInfo = dev.DevInfo;
-            IsMaster = dev.IsMaster;
-            MapLst = dev.MapLst;
-            CommLst = dev.CommLst;
-        }
+        public MasterDevice(CanDevice dev) : base(dev) { }
     }
 
     /// <summary>
