@@ -58,44 +58,46 @@ namespace XNetServer
 
         public virtual byte ReadRegisters(byte type, uint offset, ushort[] values)
         {
-            Dictionary<uint, ushort> registers;
-            Registers.TryGetValue(type, out registers);
-            for (int i = 0; i < values.Length; i++)
-            {
-                ushort value = 0;
-                if (registers != null) registers.TryGetValue(offset + (uint)i, out value);
-                values[i] = value;
-            }
+            Read(Registers, type, offset, values);
             return 0;
         }
 
         public virtual byte WriteRegisters(byte type, uint offset, ushort[] values)
         {
-            Dictionary<uint, ushort> registers;
-            if (!Registers.TryGetValue(type, out registers)) Registers[type] = registers = new Dictionary<uint, ushort>();
-            for (int i = 0; i < values.Length; i++) registers[offset + (uint)i] = values[i];
+            Write(Registers, type, offset, values);
             return 0;
         }
 
         public virtual byte ReadCoils(byte type, uint offset, bool[] values)
         {
-            Dictionary<uint, bool> coils;
-            Coils.TryGetValue(type, out coils);
-            for (int i = 0; i < values.Length; i++)
-            {
-                bool value = false;
-                if (coils != null) coils.TryGetValue(offset + (uint)i, out value);
-                values[i] = value;
-            }
+            Read(Coils, type, offset, values);
             return 0;
         }
 
         public virtual byte WriteCoils(byte type, uint offset, bool[] values)
         {
-            Dictionary<uint, bool> coils;
-            if (!Coils.TryGetValue(type, out coils)) Coils[type] = coils = new Dictionary<uint, bool>();
-            for (int i = 0; i < values.Length; i++) coils[offset + (uint)i] = values[i];
+            Write(Coils, type, offset, values);
             return 0;
+        }
+
+        /// <summary>Reads values from offset on; what was never written reads as 0 / false</summary>
+        static void Read<T>(Dictionary<byte, Dictionary<uint, T>> store, byte type, uint offset, T[] values)
+        {
+            Dictionary<uint, T> byAddress;
+            store.TryGetValue(type, out byAddress);
+            for (int i = 0; i < values.Length; i++)
+            {
+                T value = default(T);
+                if (byAddress != null) byAddress.TryGetValue(offset + (uint)i, out value);
+                values[i] = value;
+            }
+        }
+
+        static void Write<T>(Dictionary<byte, Dictionary<uint, T>> store, byte type, uint offset, T[] values)
+        {
+            Dictionary<uint, T> byAddress;
+            if (!store.TryGetValue(type, out byAddress)) store[type] = byAddress = new Dictionary<uint, T>();
+            for (int i = 0; i < values.Length; i++) byAddress[offset + (uint)i] = values[i];
         }
 
         /// <param name="type">=1 普通文件 =2 配置工程文件 =3 启动工程文件 …</param>
