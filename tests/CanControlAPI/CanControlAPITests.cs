@@ -181,6 +181,29 @@ namespace Tests
         }
 
         [Fact]
+        public void UploadTakesAConfigurationWhoseDeviceDescriptionsLieBeyond64KB()
+        {
+            GatewayDelegates gateway;
+            CC_ControlAPIFunc api = NewApi(out gateway);
+            List<SlaveDevice> slaves = Enumerable.Range(2, 60).Select(node => new SlaveDevice
+            {
+                NodeId = node,
+                DevInfo = new EdsDevInfo { NumberofEntries = 4, VendorID = 0x500 }, ProtectInfo = new ProtectInfo(),
+                CommLst = Enumerable.Range(0, 4).Select(pdo => new PdoCommPara { Index = (uint)(0x1800 + pdo), BaseCobId = 0x180, TransmissionType = 0xFF }).ToList(),
+                MapLst = Enumerable.Range(0, 4).Select(pdo => new PdoMapPara { Index = 0x1A00 + pdo,
+                    ObjLst = Enumerable.Range(1, 8).Select(sub => new PdoObjPara { Index = 0x6000, SubIndex = (uint)sub, Type = DataType.UNSIGNED8 }).ToList() }).ToList()
+            }).ToList();
+            MasterDevice master = new MasterDevice { NodeId = 1, IsMaster = true, DevInfo = new EdsDevInfo { NumberofEntries = 4 }, AddrMapInfo = new MasterAddrMapInfo(),
+                MapLst = new List<PdoMapPara>(), CommLst = new List<PdoCommPara>() };
+            Assert.True(api.CC_CanOpenMasterDownloadConfigInfo(new List<CanCannel> { new CanCannel { CannelId = 1, Baudrate = 500000, Master = master, SlaveList = slaves } }));
+            Assert.True(gateway.Config.Length > 0x10000);
+
+            List<CanCannel> uploaded;
+            Assert.True(api.CC_CanOpenMasterUploadConfigInfo(out uploaded));
+            Assert.Equal(60, Assert.Single(uploaded).SlaveList.Count);
+        }
+
+        [Fact]
         public void DownloadFailsWhenTheMasterDoesNotReachFullProgressOrAPdoObjectHasNoSize()
         {
             GatewayDelegates gateway;
