@@ -77,6 +77,7 @@ namespace CanControlAPI
                 case 50000:
                     return CanBusBaudRate.ZLG_CAN_CAN_BAUDRATE_50k;
                 case 62000:
+                case 62500:
                     return CanBusBaudRate.ZLG_CAN_CAN_BAUDRATE_62k5;
                 case 80000:
                     return CanBusBaudRate.ZLG_CAN_CAN_BAUDRATE_80k;
