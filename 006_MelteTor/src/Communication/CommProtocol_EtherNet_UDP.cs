@@ -81,7 +81,9 @@ namespace MelteTor.Communication
                 int len;
                 try
                 {
-                    len = this._socket.Receive(this._recvBuffer);
+                    len = this._socket.SocketType == SocketType.Stream
+                        ? this._socket.Receive(this._recvBuffer, Math.Min(count - n, this._recvBuffer.Length), SocketFlags.None)
+                        : this._socket.Receive(this._recvBuffer);
                 }
                 catch (SocketException se) when (se.SocketErrorCode == SocketError.WouldBlock)
                 {
