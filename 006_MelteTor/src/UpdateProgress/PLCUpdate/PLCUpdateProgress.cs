@@ -209,7 +209,10 @@ namespace MelteTor.UpdateProgress.PLCUpdate
                 else
                 {
                     if (_protocol.Read(receivedBuffer, 34) != 34)
+                    {
+                        retryNum++;
                         continue;
+                    }
                     else
                         break;
                 }
@@ -309,6 +312,10 @@ namespace MelteTor.UpdateProgress.PLCUpdate
         protected UpdateErr EraseSecFlash(uint eraseSecStartAddr, uint eraseSecLen)
         {
             UpdateErr result = FlashAuthent();
+            if (result != UpdateErr.Success)
+            {
+                return result;
+            }
             _protocol.ReadTimeOut = 30000;
 
             int retryNum = 0;
