@@ -244,12 +244,14 @@ namespace MelteTor.UpdateProgress.ServoPanelUpdate {
         /// <returns>应答不是0xFC返回false</returns>
         private bool ReadAck(out byte ack, out ushort ackCrc) {
             ackCrc = 0;
-            for (; ; ) {
+            ack = 0;
+            for (int j = 0; j < 600; j++) {
                 if (_protocol.ReadByte(out ack)) {
                     return ack == 0xfc;
                 }
-                System.Threading.Thread.Sleep(10);
+                System.Threading.Thread.Sleep(50);
             }
+            return false;
         }
 
         #endregion 擦除
