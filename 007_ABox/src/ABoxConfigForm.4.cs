@@ -130,7 +130,8 @@ namespace ABox
         private void buttonVPNEnable_Click(object sender, EventArgs e)
         {
 
-            VPNStart();
+            if (!VPNStart())
+                return;
 
             MessageBox.Show(Language.GetString("VPN正在运行。", "VPN is running."));
 
@@ -141,7 +142,7 @@ namespace ABox
             contextMenuStripIcon.Items["打开USB透传ToolStripMenuItem"].Enabled = false;
         }
         
-        private void VPNStart()
+        private bool VPNStart()
         {
             try
             {
@@ -185,11 +186,13 @@ namespace ABox
                 Frp.FrpStart("rscc_VPN.ini");
 
                 OpenVPN.StartVPN();
+                return true;
             }
             catch (Exception ex)
             {
                 Frp.FrpClose();
                 MessageBox.Show(ex.Message);
+                return false;
             }
 
         }
@@ -619,8 +622,8 @@ namespace ABox
                 }
 
                 //写到ABox上
-                writing = true;
                 WriteConfig(tmpXmlCfgInfo);
+                writing = true;
 
 
 
