@@ -181,7 +181,7 @@ namespace ABox
             string[] maps = null;
             try
             {
-                XmlElement xmlMap = (System.Xml.XmlElement)xmlBus.SelectSingleNode("Info/" + GetObjType(_obj) + "/" + _obj + "/Map");
+                XmlElement xmlMap = (System.Xml.XmlElement)xmlBus.SelectSingleNode("Info/" + GetObjType(_obj) + "s/" + realObj + "/Map");
 
                 maps = xmlMap.InnerText.Split(',');
             }
@@ -198,7 +198,7 @@ namespace ABox
 
             try
             {
-                viewPower = int.Parse(xmlBus.SelectSingleNode("Info/" + GetObjType(_obj) + "/" + _obj).Attributes["ViewPower"].Value);
+                viewPower = int.Parse(xmlBus.SelectSingleNode("Info/" + GetObjType(_obj) + "s/" + realObj).Attributes["ViewPower"].Value);
             }
             catch
             {
