@@ -729,7 +729,7 @@ namespace ABox
         /// <returns></returns>
         public static bool IsOctal(string str)
         {
-            return Regex.IsMatch(str, @"[0-7]+$");//匹配正则表达式
+            return Regex.IsMatch(str, @"^[0-7]+$");//匹配正则表达式
         }
 
         /// <summary>
@@ -739,7 +739,7 @@ namespace ABox
         /// <returns></returns>
         public static bool IsBinary(string str)
         {
-            return Regex.IsMatch(str, @"[0-1]+$");//匹配正则表达式
+            return Regex.IsMatch(str, @"^[0-1]+$");//匹配正则表达式
         }
         
 
@@ -750,7 +750,7 @@ namespace ABox
         /// <returns></returns>
         public static bool IsDecimal(string str)
         {
-            return Regex.IsMatch(str, @"[0-9]+$");//匹配正则表达式
+            return Regex.IsMatch(str, @"^[0-9]+$");//匹配正则表达式
         }
 	    #endregion
     }
