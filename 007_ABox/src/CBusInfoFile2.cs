@@ -609,24 +609,24 @@ namespace ABox
         //static正则表达式判断是否16进制
         public static bool IsHexadecimal(string str)
         {
-            return Regex.IsMatch(str, "[A-Fa-f0-9]+$");
+            return Regex.IsMatch(str, "^[A-Fa-f0-9]+$");
         }
         //static正则表达式判断是否8进制
         public static bool IsOctal(string str)
         {
-            return Regex.IsMatch(str, "[0-7]+$");
+            return Regex.IsMatch(str, "^[0-7]+$");
         }
 
         //static正则表达式判断是否2进制
         public static bool IsBinary(string str)
         {
-            return Regex.IsMatch(str, "[0-1]+$");
+            return Regex.IsMatch(str, "^[0-1]+$");
         }
 
         //static正则表达式判断是否10进制
         public static bool IsDecimal(string str)
         {
-            return Regex.IsMatch(str, "[0-9]+$");
+            return Regex.IsMatch(str, "^[0-9]+$");
         }
     }
 }
