@@ -115,9 +115,9 @@ namespace ABox
                 //添加指令
                 showDgv_Device.Rows[addRow].Cells[0].Value = cmdP.CmdName;
                 showDgv_Device.Rows[addRow].Cells[1].Value = cmdP.ShowProtocol;
-                float start = float.Parse(cmdP.StartOffset);
-                float end =float.Parse(cmdP.StartOffset) + (float.Parse(cmdP.ObjNum) * thisBf.GetObjectNumScale(cmdP.DataObj, cmdP.DataFormat)) - 1;
-                showDgv_Device.Rows[addRow].Cells[2].Value = cmdP.DataObj + start.ToString();
+                float start = float.Parse(ShowOffsetToDataOffset(cmdP.StartOffset, cmdP, thisBf));
+                float end =start + (float.Parse(cmdP.ObjNum) * thisBf.GetObjectNumScale(cmdP.DataObj, cmdP.DataFormat)) - 1;
+                showDgv_Device.Rows[addRow].Cells[2].Value = cmdP.DataObj + DataOffsetToShowOffset(start.ToString(), cmdP, thisBf);
                 showDgv_Device.Rows[addRow].Cells[3].Value = cmdP.ObjNum;
                 if (cmdP.DataFormat == "DWord")
                     showDgv_Device.Rows[addRow].Cells[4].Value = cmdP.ABoxObj + "(" + cmdP.ABoxStartOffset + "-" + ((float.Parse(cmdP.ABoxStartOffset) + (float.Parse(cmdP.ObjNum) * 2))- 1).ToString() + ")";
@@ -147,9 +147,9 @@ namespace ABox
                 showDgv_All.Rows[addRow].Cells[0].Value = cmdP.DeviceName;
                 showDgv_All.Rows[addRow].Cells[1].Value = cmdP.LinkFlag;
                 showDgv_All.Rows[addRow].Cells[2].Value = cmdP.CmdName;
-                float start = float.Parse(cmdP.StartOffset);
-                float end = float.Parse(cmdP.StartOffset) + (float.Parse(cmdP.ObjNum) * thisBf.GetObjectNumScale(cmdP.DataObj, cmdP.DataFormat)) - 1;
-                showDgv_All.Rows[addRow].Cells[3].Value = cmdP.DataObj + start.ToString() + "(" + cmdP.ObjNum + ")";
+                float start = float.Parse(ShowOffsetToDataOffset(cmdP.StartOffset, cmdP, thisBf));
+                float end = start + (float.Parse(cmdP.ObjNum) * thisBf.GetObjectNumScale(cmdP.DataObj, cmdP.DataFormat)) - 1;
+                showDgv_All.Rows[addRow].Cells[3].Value = cmdP.DataObj + DataOffsetToShowOffset(start.ToString(), cmdP, thisBf) + "(" + cmdP.ObjNum + ")";
                 if (cmdP.DataFormat == "DWord")
                     showDgv_All.Rows[addRow].Cells[4].Value = cmdP.ABoxObj + cmdP.ABoxStartOffset + "-" + ((float.Parse(cmdP.ABoxStartOffset) + (float.Parse(cmdP.ObjNum) * 2))- 1).ToString();
                 else
@@ -405,6 +405,8 @@ namespace ABox
                                 "\n数量：" + IdCmdPairMap[IdKeyList[i]].ObjNum + "\nABox对象：" + IdCmdPairMap[IdKeyList[i]].ABoxObj + IdCmdPairMap[IdKeyList[i]].ABoxStartOffset + "\n";
                 }
             }
+            if (ShowingDeviceName == _oldDeviceName)
+                ShowingDeviceName = _deviceInfo.deviceName;
             //**________**//
             RefreshDgvShow();
             //**^^^^^^^^**//
@@ -439,9 +441,9 @@ namespace ABox
                     int addRow = showDgv_Device.Rows.Add();
                     showDgv_Device.Rows[addRow].Cells[0].Value = cmd.CmdName;
                     showDgv_Device.Rows[addRow].Cells[1].Value = cmd.ShowProtocol;
-                    float start = float.Parse(cmd.StartOffset);
-                    float end = float.Parse(cmd.StartOffset) + (float.Parse(cmd.ObjNum) * tempBf.GetObjectNumScale(cmd.DataObj, cmd.DataFormat)) - 1;
-                    showDgv_Device.Rows[addRow].Cells[2].Value = cmd.DataObj + start.ToString();
+                    float start = float.Parse(ShowOffsetToDataOffset(cmd.StartOffset, cmd, tempBf));
+                    float end = start + (float.Parse(cmd.ObjNum) * tempBf.GetObjectNumScale(cmd.DataObj, cmd.DataFormat)) - 1;
+                    showDgv_Device.Rows[addRow].Cells[2].Value = cmd.DataObj + DataOffsetToShowOffset(start.ToString(), cmd, tempBf);
                     showDgv_Device.Rows[addRow].Cells[3].Value = cmd.ObjNum;
                     if (cmd.DataFormat == "DWord")
                         showDgv_Device.Rows[addRow].Cells[4].Value = cmd.ABoxObj + "(" + cmd.ABoxStartOffset + "-" + ((float.Parse(cmd.ABoxStartOffset) + (float.Parse(cmd.ObjNum) * 2))- 1).ToString() + ")";
@@ -467,9 +469,9 @@ namespace ABox
                 showDgv_All.Rows[addRow].Cells[0].Value = cmd.DeviceName;
                 showDgv_All.Rows[addRow].Cells[1].Value = cmd.LinkFlag;
                 showDgv_All.Rows[addRow].Cells[2].Value = cmd.CmdName;
-                float start = float.Parse(cmd.StartOffset);
-                float end = float.Parse(cmd.StartOffset) + (float.Parse(cmd.ObjNum) * tempBf.GetObjectNumScale(cmd.DataObj, cmd.DataFormat)) - 1;
-                showDgv_All.Rows[addRow].Cells[3].Value = cmd.DataObj + start.ToString() + "(" + cmd.ObjNum + ")";
+                float start = float.Parse(ShowOffsetToDataOffset(cmd.StartOffset, cmd, tempBf));
+                float end = start + (float.Parse(cmd.ObjNum) * tempBf.GetObjectNumScale(cmd.DataObj, cmd.DataFormat)) - 1;
+                showDgv_All.Rows[addRow].Cells[3].Value = cmd.DataObj + DataOffsetToShowOffset(start.ToString(), cmd, tempBf) + "(" + cmd.ObjNum + ")";
                 if(cmd.DataFormat == "DWord")
                     showDgv_All.Rows[addRow].Cells[4].Value = cmd.ABoxObj + cmd.ABoxStartOffset + "-" + ((float.Parse(cmd.ABoxStartOffset) + (float.Parse(cmd.ObjNum) * 2)) - 1).ToString();
                 else
