@@ -102,7 +102,7 @@ namespace ABox
             string _parameter = FrpcIniPath.ToString() + "\\PELTARO\\XNET\\modules\\ABox\\rsc\\" + _fileName;
 
 
-            ProcessStartInfo PSinfo = new ProcessStartInfo(Application.StartupPath + "\\modules\\ABox\\element\\frpc_" + str + ".exe", "-c " + _parameter);
+            ProcessStartInfo PSinfo = new ProcessStartInfo(Application.StartupPath + "\\modules\\ABox\\element\\frpc_" + str + ".exe", "-c \"" + _parameter + "\"");
             PSinfo.WindowStyle = ProcessWindowStyle.Hidden;//进程窗口为隐藏
             Process.Start(PSinfo);//打开进程
 
