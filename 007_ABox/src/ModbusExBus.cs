@@ -205,7 +205,7 @@ namespace ABox
             }
 
             int offset = int.Parse(_offset);
-            int end = offset + int.Parse(_num);
+            int end = offset + int.Parse(_num) - 1;
 
             string[] objMaps = GetObjMaps(_obj);
             //查找符合的段  
