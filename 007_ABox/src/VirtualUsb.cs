@@ -100,7 +100,7 @@ namespace ABox
                 else
                 {
                     arr.RemoveRange(0, 1);
-                    if (arr.Count > 1)
+                    if (arr.Count >= 1)
                     {
 
                         for (int i = arr.Count - 1; i >= 0; i--)
