@@ -98,7 +98,7 @@ namespace ABox
             {
                 if (arr.Count == 0) { String[] num_0 = { "" }; return num_0; }
                 arr.RemoveRange(0, 1);
-                if (arr.Count > 1)
+                if (arr.Count > 0)
                 {
 
                     for (int i = arr.Count - 1; i >= 0; i--)
