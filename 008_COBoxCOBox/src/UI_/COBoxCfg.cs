@@ -90,7 +90,7 @@ namespace COBox.COBox配置程序.UI层
             Byte[] buf = new byte[65535];
             int rv = GetPrivateProfileString("common", "serverPath", null, buf, buf.GetUpperBound(0), filePath);
             setupPath = System.Text.Encoding.GetEncoding(0).GetString(buf);
-            setupPath = setupPath.Substring(0, rv);
+            setupPath = setupPath.Substring(0, setupPath.IndexOf('\0'));
 
             return setupPath;
         }//GetSetupPath()
