@@ -151,7 +151,7 @@ namespace COBox.COBox配置程序.UI层
             }
             else
             {
-                if (dataGridViewDeviceList.Rows[e.RowIndex].Tag == null)
+                if (e.RowIndex < 0 || dataGridViewDeviceList.Rows[e.RowIndex].Tag == null)
                 {
                     return;
                 }
