@@ -21,6 +21,13 @@ namespace COBox.COBox配置程序.UI层
         public EdsRepositoryForm()
         {
             this.InitializeComponent();
+            this.treeViewEDS.NodeMouseClick += delegate (object s, TreeNodeMouseClickEventArgs ev)
+            {
+                if (ev.Button == MouseButtons.Right)
+                {
+                    this.treeViewEDS.SelectedNode = ev.Node;
+                }
+            };
         }
 
         private void AddEds_Load(object sender, EventArgs e)
@@ -106,7 +113,7 @@ namespace COBox.COBox配置程序.UI层
             try
             {
                 TreeNode selectedNode = this.treeViewEDS.SelectedNode;
-                EDS tag = (EDS) this.treeViewEDS.SelectedNode.Tag;
+                EDS tag = (EDS) selectedNode.Tag;
                 if (tag.IsPeltaroDevice())
                 {
                     MessageBox.Show(Language.GetString("不能删除信捷主从站。", "Peltaro device can't be delete."));
