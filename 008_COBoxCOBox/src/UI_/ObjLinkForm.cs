@@ -24,7 +24,7 @@ namespace COBox.COBox配置程序.UI层
         }
         private void InitDPI()
         {
-            foreach (Control enumControl in this.Controls)
+            foreach (Control enumControl in new Control[] { dataGridViewRpdoObjsA, dataGridViewTpdoObjsA, dataGridViewTpdoObjsB, dataGridViewRpdoObjsB })
             {
                 if (enumControl is DataGridView)
                     foreach (DataGridViewColumn column in (enumControl as DataGridView).Columns)
