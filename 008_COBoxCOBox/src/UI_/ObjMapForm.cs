@@ -404,7 +404,7 @@ namespace COBox.COBox配置程序.UI层
 
         private void dataGridViewEnabledObjs_SelectionChanged(object sender, EventArgs e)
         {
-            if (this.dataGridViewEnabledObjs.SelectedRows.Count == 1)
+            if (this.dataGridViewEnabledObjs.SelectedRows.Count == 1 && !this.ReadOnly)
             {
                 buttonUpMove.Enabled = true;
                 buttonDownMove.Enabled = true;
