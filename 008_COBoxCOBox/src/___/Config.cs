@@ -56,7 +56,14 @@ namespace COBox.COBox配置程序.业务层
             do 
             {
                 process_old = process;
-                process = GetDownloadProcess();
+                try
+                {
+                    process = GetDownloadProcess();
+                }
+                catch (Exception)
+                {
+                    break;
+                }
                 COBoxMainInstance.COBoxConfigFormInstance.BeginInvoke(
                     COBoxMainInstance.COBoxConfigFormInstance.delegate_ProcessDownloadSet,
                     process);
