@@ -91,6 +91,23 @@ namespace Tests
         }
 
         [Fact]
+        public void PdoBytesCountADummyEntryAndFindAnObjectAbove8000h()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "pdo-" + System.Guid.NewGuid().ToString("N") + ".eds");
+            File.WriteAllLines(path, new[] {
+                "[1A00]", "ObjectType=0x9", "SubNumber=3",
+                "[1A00sub0]", "ObjectType=0x7", "DefaultValue=2",
+                "[1A00sub1]", "ObjectType=0x7", "DefaultValue=0x00050008", // dummy UNSIGNED8: no such object
+                "[1A00sub2]", "ObjectType=0x7", "DefaultValue=0xA0000010",
+                "[A000]", "ObjectType=0x7", "DataType=0x0006", "DefaultValue=0" });
+            EDS eds = new EDS();
+            eds.Load(path);
+            File.Delete(path);
+            Assert.Equal(1, eds.ByteNoOfPdo("[1800]", "[a000]"));
+            Assert.Equal("[a000]", eds.GetObjByByteIndex("[1800]", 2).Name);
+        }
+
+        [Fact]
         public void PdosAreLinkedMappedAndTheirTransmissionIsSet()
         {
             Run(WorkMode.EditMode, form =>

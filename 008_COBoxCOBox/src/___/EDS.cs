@@ -74,10 +74,11 @@ namespace COBox.COBox配置程序.数据层
                 newEDS.Sections.Add(section.Clone());
             }
 
-            // 复制Section_Map，实质上是复制了一遍Key和Section对象，在Section_Map不再增加Key和Section对象。
+            // 复制Section_Map，与Sections共用同一组Section对象，在Section_Map不再增加Key和Section对象。
             foreach (var item in this.Section_Map.Keys)
             {
-                newEDS.Section_Map.Add(item, this.Section_Map[item].Clone());
+                int index = this.Sections.IndexOf(this.Section_Map[item]);
+                newEDS.Section_Map.Add(item, index >= 0 ? newEDS.Sections[index] : this.Section_Map[item].Clone());
             }
 
             // 复制LoadFlag,防止初始化被load代码设计成Flase后出错
@@ -125,10 +126,11 @@ namespace COBox.COBox配置程序.数据层
                 Sections.Add(section.Clone());
             }
 
-            // 复制Section_Map，实质上是复制了一遍Key和Section对象，在Section_Map不再增加Key和Section对象。
+            // 复制Section_Map，与Sections共用同一组Section对象，在Section_Map不再增加Key和Section对象。
             foreach (var item in section_MapCopy.Keys)
             {
-                Section_Map.Add(item, section_MapCopy[item].Clone());
+                Section restored = Sections.Find((Section _sn) => _sn.Name == section_MapCopy[item].Name);
+                Section_Map.Add(item, restored ?? section_MapCopy[item].Clone());
             }
 
             // 复制LoadFlag,防止初始化被load代码设计成Flase后出错
@@ -199,8 +201,12 @@ namespace COBox.COBox配置程序.数据层
 
 
                     //整个EDS文件内唯一
+                    if (tmpSection == null)
+                    {
+                        continue;
+                    }
                     tmpSection.Keys.Add(key);
-                    tmpSection.KeyMaps.Add(key.Name, key);
+                    tmpSection.KeyMaps[key.Name] = key;
                 }
                 AddDefaultValueForAllDevice();
                 LoadFlag = true;
@@ -258,8 +264,12 @@ namespace COBox.COBox配置程序.数据层
 
 
                 //整个EDS文件内唯一
+                if (tmpSection == null)
+                {
+                    continue;
+                }
                 tmpSection.Keys.Add(key);
-                tmpSection.KeyMaps.Add(key.Name, key);
+                tmpSection.KeyMaps[key.Name] = key;
             }
             AddDefaultValueForAllDevice();
             LoadFlag = true;
@@ -628,6 +638,7 @@ namespace COBox.COBox配置程序.数据层
         public void AddSection(Section _newSn)
         {
             CheckIfLoad();
+            Section_Map.Add(_newSn.Name.ToLower(), _newSn);
             Sections.Add(_newSn);
         }
 
@@ -651,6 +662,7 @@ namespace COBox.COBox配置程序.数据层
                 }
             });
 
+            oldSn.KeyMaps.Add(_newKey.Name.ToLower(), _newKey);
             oldSn.Keys.Add(_newKey);
         }
         /// <summary>
@@ -673,6 +685,7 @@ namespace COBox.COBox配置程序.数据层
                 }
             });
 
+            Section_Map.Add(_newSn.Name.ToLower(), _newSn);
             Sections.Insert(insertIndex + 1, _newSn);
         }
         /// <summary>
@@ -706,6 +719,7 @@ namespace COBox.COBox配置程序.数据层
                     return false;
                 }
             });
+            oldSn.KeyMaps.Add(_newKey.Name.ToLower(), _newKey);
             oldSn.Keys.Insert(insertIndex + 1, _newKey);
         }
         #endregion
@@ -892,7 +906,7 @@ namespace COBox.COBox配置程序.数据层
             //清除无效的Map
             for (int i = enabledTpdoMap.Count - 1; i >= 0; i--)
             {
-                string mapStr = "0x" + Convert.ToInt32(AnyToDecimal(GetKeyValue(enabledTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
+                string mapStr = "0x" + Convert.ToUInt32(AnyToDecimal(GetKeyValue(enabledTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
                 if (mapStr == "0x00000000")
                 {
                     enabledTpdoMap.RemoveAt(i);
@@ -914,7 +928,7 @@ namespace COBox.COBox配置程序.数据层
             //清除无效的Map
             for (int i = enabledTpdoMap.Count - 1; i >= 0; i--)
             {
-                string mapStr = "0x" + Convert.ToInt32(AnyToDecimal(GetKeyValue(enabledTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
+                string mapStr = "0x" + Convert.ToUInt32(AnyToDecimal(GetKeyValue(enabledTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
                 if (mapStr == "0x00000000")
                 {
                     enabledTpdoMap.RemoveAt(i);
@@ -941,7 +955,7 @@ namespace COBox.COBox配置程序.数据层
             //清除无效的Map
             for (int i = allTpdoMap.Count - 1; i >= 0; i--)
             {
-                string mapStr = "0x" + Convert.ToInt32(AnyToDecimal(GetKeyValue(allTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
+                string mapStr = "0x" + Convert.ToUInt32(AnyToDecimal(GetKeyValue(allTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
                 if (mapStr == "0x00000000")
                 {
                     allTpdoMap.RemoveAt(i);
@@ -968,7 +982,7 @@ namespace COBox.COBox配置程序.数据层
             //清除无效的Map
             for (int i = allTpdoMap.Count - 1; i >= 0; i--)
             {
-                string mapStr = "0x" + Convert.ToInt32(AnyToDecimal(GetKeyValue(allTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
+                string mapStr = "0x" + Convert.ToUInt32(AnyToDecimal(GetKeyValue(allTpdoMap[i].Name, "DefaultValue"))).ToString("x8");
                 if (mapStr == "0x00000000")
                 {
                     allTpdoMap.RemoveAt(i);
@@ -988,7 +1002,7 @@ namespace COBox.COBox配置程序.数据层
         public Section GetObjByMap(Section _sn)
         {
             //获取Obj
-            string objAddrHexStr = "0x" + Convert.ToInt32(AnyToDecimal(GetKeyValue(_sn.Name, "DefaultValue"))).ToString("x8");
+            string objAddrHexStr = "0x" + Convert.ToUInt32(AnyToDecimal(GetKeyValue(_sn.Name, "DefaultValue"))).ToString("x8");
             string subStr = "";
             if (Convert.ToUInt32(objAddrHexStr.Substring(6, 2), 16) != 0)
             {
@@ -1099,7 +1113,7 @@ namespace COBox.COBox配置程序.数据层
             foreach (var item in rtnRxPdoMapList)
             {
                 Section objSection = GetObjByMap(item);
-                if (objSection.Name == _objSectionName)
+                if (objSection != null && objSection.Name == _objSectionName)
                 {
                     rtnList.Add(item);
                 }
@@ -1107,7 +1121,7 @@ namespace COBox.COBox配置程序.数据层
             foreach (var item in rtnTxPdoMapList)
             {
                 Section objSection = GetObjByMap(item);
-                if (objSection.Name == _objSectionName)
+                if (objSection != null && objSection.Name == _objSectionName)
                 {
                     rtnList.Add(item);
                 }
@@ -1260,6 +1274,10 @@ namespace COBox.COBox配置程序.数据层
             foreach (var item in rxPdoMapList)
             {
                 Section objSection = GetObjByMap(item);
+                if (objSection == null)
+                {
+                    continue;
+                }
                 if (rtnDic.ContainsKey(objSection.Name))
                 {
                     rtnDic[objSection.Name] += 1;
@@ -1272,6 +1290,10 @@ namespace COBox.COBox配置程序.数据层
             foreach (var item in txPdoMapList)
             {
                 Section objSection = GetObjByMap(item);
+                if (objSection == null)
+                {
+                    continue;
+                }
                 if (rtnDic.ContainsKey(objSection.Name))
                 {
                     rtnDic[objSection.Name] += 1;
@@ -1321,6 +1343,11 @@ namespace COBox.COBox配置程序.数据层
             string decStr = decValue.ToString("x2");
             return "[" + decStr + _pdoSectionName.Substring(3, 3);
         }
+        private int GetMapByteSize(Section _map)
+        {
+            int size = (int)(Convert.ToUInt32(AnyToDecimal(GetKeyValue(_map.Name, "DefaultValue"))) & 0xFF);
+            return size <= MaxBytesPerPdo ? 1 : size / 8;
+        }
         public int ByteNoOfPdo(string _pdoSectionName, string _objSectionName)
         {
             string pdoMapSectionName = GetPdoMapSectionName(_pdoSectionName);
@@ -1331,6 +1358,11 @@ namespace COBox.COBox配置程序.数据层
             foreach (Section s in subMaps)
             {
                 Section obj = GetObjByMap(s);
+                if (obj == null)
+                {
+                    byteNo += GetMapByteSize(s);
+                    continue;
+                }
                 if (obj.Name == _objSectionName)
                 {
                     return byteNo;
@@ -1383,6 +1415,11 @@ namespace COBox.COBox配置程序.数据层
             foreach (Section s in subMaps)
             {
                 Section obj = GetObjByMap(s);
+                if (obj == null)
+                {
+                    byteNo += GetMapByteSize(s);
+                    continue;
+                }
                 string sizeStr = "";
                 switch (Convert.ToUInt16(AnyToDecimal(GetKeyValue(obj.Name, "DataType"))))
                 {
@@ -1714,7 +1751,7 @@ namespace COBox.COBox配置程序.数据层
             _usedBytes = 0;
             for (int i = 1; i < subs.Length; i++)// subs[0]为PDO Map的长度
             {
-                string mapStr = "0x" + Convert.ToInt32(AnyToDecimal(GetKeyValue(subs[i].Name, "DefaultValue"))).ToString("x8");
+                string mapStr = "0x" + Convert.ToUInt32(AnyToDecimal(GetKeyValue(subs[i].Name, "DefaultValue"))).ToString("x8");
                 if (mapStr == "0x00000000")
                 {
                     _idleMaps.Add(subs[i]);
