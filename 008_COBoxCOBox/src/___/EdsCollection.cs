@@ -38,7 +38,7 @@ namespace COBox.COBox配置程序.数据层
                     vel.VendorName = eds.GetVendorName();
                     VendorEdsMap.Add(dii.sub1, vel);
                 }
-                VendorEdsMap[dii.sub1].EDSMap.Add(eds.GetProductName(), eds);
+                VendorEdsMap[dii.sub1].EDSMap[eds.GetProductName()] = eds;
                 DeviceIdInfoToEdsMap.Add(dii, edsFi.FullName);
 
             }
@@ -76,7 +76,7 @@ namespace COBox.COBox配置程序.数据层
                     vel.VendorName = _eds.GetVendorName();
                     VendorEdsMap.Add(dii.sub1, vel);
                 }
-                VendorEdsMap[dii.sub1].EDSMap.Add(_eds.GetProductName(), _eds);
+                VendorEdsMap[dii.sub1].EDSMap[_eds.GetProductName()] = _eds;
 
 
                 string filename = Path.Combine(COBoxMainInstance.XNetPublicPath + "\\modules\\COBox\\DeviceEds\\", _eds.FileName + "_u");
