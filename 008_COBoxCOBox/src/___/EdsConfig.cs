@@ -324,10 +324,11 @@ namespace COBox.COBox配置程序.业务层
 
             foreach (Section obj in objs)
             {
-                if (currentPos > pdoMapNumber + 1)
+                if (currentPos > pdoMapNumber)
                 {
                     return false;
                 }
+                bool mapped = false;
                 do
                 {
                     Section sec = _dev.Eds.GetSection(pdoMapSectionName.Substring(0, 5) + "sub" + currentPos.ToString() + "]");
@@ -354,10 +355,15 @@ namespace COBox.COBox配置程序.业务层
                         _dev.Eds.SetKeyValue(sectionKeySubNameNow, "DefaultValue", valueOld);
                         _dev.Eds.SetKeyValue(sectionKeySubName, "DefaultValue", currentPos.ToString());
                         currentPos++;
+                        mapped = true;
                         break;
                     }
                     currentPos++;
                 } while (currentPos <= pdoMapNumber);
+                if (!mapped)
+                {
+                    return false;
+                }
             }
 
             return true;
