@@ -470,7 +470,7 @@ namespace COBox.COBox配置程序.业务层
             {
                 if (item.Index%2==0)
                 {
-                    string plcAdd = item.Cells[4].Value.ToString().Length < 3 ? "" : item.Cells[4].Value.ToString().Substring(0, 10);
+                    string plcAdd = item.Cells[4].Value.ToString().Trim().Length < 3 ? "" : item.Cells[4].Value.ToString().Substring(0, Math.Min(10, item.Cells[4].Value.ToString().Length));
                     if (plcAdd != PlcAdd)
                     {
                         count++;
