@@ -55,7 +55,7 @@ namespace XNetClient
     {
         SafeMode1 = 0X01,
         SafeMode2 = 0X02,
-        SafeMode3 = 0X02
+        SafeMode3 = 0X03
     }
 
     /// <summary>
