@@ -122,6 +122,12 @@ namespace Tests
                 Assert.Equal(0xabcd, regs[0]);
                 xnet.ReadCoils(XNetCoils.Y, 0, coils);
                 Assert.Equal(new ushort[] { 0, 1, 0 }, coils.Take(3));
+                // more registers than one Ethernet frame holds, up to the 20000 the client allows
+                ushort[] many = Enumerable.Range(0, 5000).Select(i => (ushort)(i * 7)).ToArray();
+                xnet.WriteRegs_Remote(PlcId, XNetRegs.D, 1000, many);
+                ushort[] manyBack = new ushort[5000];
+                xnet.ReadRegs_Remote(PlcId, XNetRegs.D, 1000, manyBack);
+                Assert.Equal(many, manyBack);
             }
             finally
             {

@@ -224,70 +224,78 @@ namespace XNetClient
             }
             _password_Bytes = System.Text.Encoding.UTF8.GetBytes(_password);
             Array.Copy(_password_Bytes, 0, _Buff_Tx, 53, _password_Bytes.Length);
-            tcpClient.Client.Send(_Buff_Tx, 61, SocketFlags.None);
-
-            #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
-
-            int i = 0;
-            while (i < 2)
+            sema.WaitOne();
+            try
             {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
-                if (rxNum == 0)
+                tcpClient.Client.Send(_Buff_Tx, 61, SocketFlags.None);
+
+                #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
+
+                int i = 0;
+                while (i < 2)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
+
+                int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
+
+                i = 0;
+                while (i < _length)
+                {
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
+                }
+                #endregion
+
+                #region 返回数据成功标志位的解释与处理
+
+                if(_Buff_Rx[2]!=0)
+                {
+                    switch (_Buff_Rx[2])
+                    {
+                        case 1:
+                            throw new Exception(Language.GetString("设备未响应。","Device no answer."));
+                        case 0x10:
+                            throw new Exception(Language.GetString("发起方未登录。", "PC logon failed."));
+                        case 0x11:
+                            throw new Exception(Language.GetString("接收方未登录。", "device not logon."));
+                        case 0x12:
+                            throw new Exception(Language.GetString("安全模式不匹配。", "Different safemode."));
+                        case 0x13:
+                            throw new Exception(Language.GetString("密码错误。", "Password error."));
+                        case 0x20:
+                            throw new Exception(Language.GetString("未注册的发起方。", "PC not register."));
+                        case 0x21:
+                            throw new Exception(Language.GetString("发起方口令错误。", "PC cmd error."));
+                        case 0x22:
+                            throw new Exception(Language.GetString("不被允许的接收方。", "ABox no answer."));
+                        case 0x23:
+                            throw new Exception(Language.GetString("未注册的接收方。", "Device not register."));
+                        case 0x24:
+                            throw new Exception(Language.GetString("接收方口令错误。", "Device cmd error"));
+                        case 0xff:
+                            throw new Exception(Language.GetString("登录失败，请检查服务器域名、电脑网络状况、及协议栈配置的本地连接是否正确。", "Logon error."));
+                        default:
+                            throw new Exception("Error code:" + _Buff_Rx[2].ToString());
+                    }
+                }
+                #endregion
             }
-
-            int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
-
-            i = 0;
-            while (i < _length)
+            finally
             {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
-                if (rxNum == 0)
-                {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
-                }
-                i = i + rxNum;
+                sema.Release();
             }
-            #endregion
-
-            #region 返回数据成功标志位的解释与处理
-
-            if(_Buff_Rx[2]!=0)
-            {
-                switch (_Buff_Rx[2])
-                {
-                    case 1:
-                        throw new Exception(Language.GetString("设备未响应。","Device no answer."));
-                    case 0x10:
-                        throw new Exception(Language.GetString("发起方未登录。", "PC logon failed."));
-                    case 0x11:
-                        throw new Exception(Language.GetString("接收方未登录。", "device not logon."));
-                    case 0x12:
-                        throw new Exception(Language.GetString("安全模式不匹配。", "Different safemode."));
-                    case 0x13:
-                        throw new Exception(Language.GetString("密码错误。", "Password error."));
-                    case 0x20:
-                        throw new Exception(Language.GetString("未注册的发起方。", "PC not register."));
-                    case 0x21:
-                        throw new Exception(Language.GetString("发起方口令错误。", "PC cmd error."));
-                    case 0x22:
-                        throw new Exception(Language.GetString("不被允许的接收方。", "ABox no answer."));
-                    case 0x23:
-                        throw new Exception(Language.GetString("未注册的接收方。", "Device not register."));
-                    case 0x24:
-                        throw new Exception(Language.GetString("接收方口令错误。", "Device cmd error"));
-                    case 0xff:
-                        throw new Exception(Language.GetString("登录失败，请检查服务器域名、电脑网络状况、及协议栈配置的本地连接是否正确。", "Logon error."));
-                    default:
-                        throw new Exception("Error code:" + _Buff_Rx[2].ToString());
-                }
-            }
-            #endregion
         }
 
         #endregion
@@ -317,46 +325,54 @@ namespace XNetClient
             _Buff_Tx[1] = 2;
             _Buff_Tx[2] = 0x81;
             _Buff_Tx[3] = _com;
-            tcpClient.Client.Send(_Buff_Tx, 4, SocketFlags.None);
-            #endregion
-            #region ============返回响应数据============
-
-            #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
-
-            int i = 0;
-            while (i < 2)
+            sema.WaitOne();
+            try
             {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
-                if (rxNum == 0)
+                tcpClient.Client.Send(_Buff_Tx, 4, SocketFlags.None);
+                #endregion
+                #region ============返回响应数据============
+
+                #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
+
+                int i = 0;
+                while (i < 2)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
-            }
 
-            int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
+                int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
 
-            i = 0;
-            while (i < _length)
-            {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
-                if (rxNum == 0)
+                i = 0;
+                while (i < _length)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
+                #endregion
+
+                #region 返回数据成功标志位的解释与处理
+
+                if (_Buff_Rx[2] != 0)
+                {
+                    throw new Exception("Error code:" + _Buff_Rx[2].ToString());
+                }
+                #endregion
             }
-            #endregion
-
-            #region 返回数据成功标志位的解释与处理
-
-            if (_Buff_Rx[2] != 0)
+            finally
             {
-                throw new Exception("Error code:" + _Buff_Rx[2].ToString());
+                sema.Release();
             }
-            #endregion
 
             #endregion
         }
@@ -406,43 +422,51 @@ namespace XNetClient
             _Buff_Tx[1] = 2;
             _Buff_Tx[2] = 0x82;
             _Buff_Tx[3] = _com;
-            tcpClient.Client.Send(_Buff_Tx, 4, SocketFlags.None);
-            #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
-
-            int i = 0;
-            while (i < 2)
+            sema.WaitOne();
+            try
             {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
-                if (rxNum == 0)
+                tcpClient.Client.Send(_Buff_Tx, 4, SocketFlags.None);
+                #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
+
+                int i = 0;
+                while (i < 2)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
-            }
 
-            int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
+                int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
 
-            i = 0;
-            while (i < _length)
-            {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
-                if (rxNum == 0)
+                i = 0;
+                while (i < _length)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
+                #endregion
+
+                #region 返回数据成功标志位的解释与处理
+
+                if (_Buff_Rx[2] != 0)
+                {
+                    throw new Exception("Error code:" + _Buff_Rx[2].ToString());
+                }
+                #endregion
             }
-            #endregion
-
-            #region 返回数据成功标志位的解释与处理
-
-            if (_Buff_Rx[2] != 0)
+            finally
             {
-                throw new Exception("Error code:" + _Buff_Rx[2].ToString());
+                sema.Release();
             }
-            #endregion
         }
         /// <summary>
         /// 释放X-Net当前通信端口
@@ -511,63 +535,71 @@ namespace XNetClient
             _Buff_Tx[4] = _type;
             _Buff_Tx[5] = _serial;
             _Buff_Tx[6] = _model;
-            tcpClient.Client.Send(_Buff_Tx, 7, SocketFlags.None);
-            #endregion
-            #region ============返回响应数据============
-
-            #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
-
-            int i = 0;
-            while (i < 2)
+            sema.WaitOne();
+            try
             {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
-                if (rxNum == 0)
+                tcpClient.Client.Send(_Buff_Tx, 7, SocketFlags.None);
+                #endregion
+                #region ============返回响应数据============
+
+                #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
+
+                int i = 0;
+                while (i < 2)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
-            }
 
-            int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
+                int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
 
-            i = 0;
-            while (i < _length)
-            {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
-                if (rxNum == 0)
+                i = 0;
+                while (i < _length)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
+                #endregion
+
+                #region 返回数据成功标志位的解释与处理
+
+                switch (_Buff_Rx[2])
+                {
+                    case 0:
+                        this.DeviceInfo.type = _Buff_Rx[3];
+                        this.DeviceInfo.serial = _Buff_Rx[4];
+                        this.DeviceInfo.model = _Buff_Rx[5];
+                        this.DeviceInfo.net = (UInt16)((_Buff_Rx[6] << 8) + _Buff_Rx[7]);
+                        this.DeviceInfo.station = (UInt16)((_Buff_Rx[8] << 8) + _Buff_Rx[9]);
+                        this.DeviceInfo.commNo = _Buff_Rx[10];
+                        break;
+                    case 1:
+                        throw new Exception("Default error.");
+                    case 2:
+                        throw new Exception("Illegal commNo.");
+                    case 3:
+                        throw new Exception("Can't find the commNo.");
+                    case 4:
+                        throw new Exception("Find timeout.");
+                    default:
+                        throw new Exception("Default error.");
+                }
+                #endregion
             }
-            #endregion
-
-            #region 返回数据成功标志位的解释与处理
-
-            switch (_Buff_Rx[2])
+            finally
             {
-                case 0:
-                    this.DeviceInfo.type = _Buff_Rx[3];
-                    this.DeviceInfo.serial = _Buff_Rx[4];
-                    this.DeviceInfo.model = _Buff_Rx[5];
-                    this.DeviceInfo.net = (UInt16)((_Buff_Rx[6] << 8) + _Buff_Rx[7]);
-                    this.DeviceInfo.station = (UInt16)((_Buff_Rx[8] << 8) + _Buff_Rx[9]);
-                    this.DeviceInfo.commNo = _Buff_Rx[10];
-                    break;
-                case 1:
-                    throw new Exception("Default error.");
-                case 2:
-                    throw new Exception("Illegal commNo.");
-                case 3:
-                    throw new Exception("Can't find the commNo.");
-                case 4:
-                    throw new Exception("Find timeout.");
-                default:
-                    throw new Exception("Default error.");
+                sema.Release();
             }
-            #endregion
 
             #endregion
         }
@@ -623,63 +655,71 @@ namespace XNetClient
             {
                 throw new Exception(ex.Message);
             }
-            tcpClient.Client.Send(_Buff_Tx, 14, SocketFlags.None);
-            #endregion
-            #region ============返回响应数据============
-
-            #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
-
-            int i = 0;
-            while (i < 2)
+            sema.WaitOne();
+            try
             {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
-                if (rxNum == 0)
+                tcpClient.Client.Send(_Buff_Tx, 14, SocketFlags.None);
+                #endregion
+                #region ============返回响应数据============
+
+                #region 返回协议为：长度（2字节，但是不含自身的2个字节）+返回数据
+
+                int i = 0;
+                while (i < 2)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2 - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
-            }
 
-            int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
+                int _length = (_Buff_Rx[0] << 8) + _Buff_Rx[1];
 
-            i = 0;
-            while (i < _length)
-            {
-                int rxNum = 0;
-                rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
-                if (rxNum == 0)
+                i = 0;
+                while (i < _length)
                 {
-                    throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    int rxNum = 0;
+                    rxNum = tcpClient.Client.Receive(_Buff_Rx, 2, _length - i, SocketFlags.None);
+                    if (rxNum == 0)
+                    {
+                        throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
+                    }
+                    i = i + rxNum;
                 }
-                i = i + rxNum;
+                #endregion
+
+                #region 返回数据成功标志位的解释与处理
+
+                switch (_Buff_Rx[2])
+                {
+                    case 0:
+                        this.DeviceInfo.type = _Buff_Rx[3];
+                        this.DeviceInfo.serial = _Buff_Rx[4];
+                        this.DeviceInfo.model = _Buff_Rx[5];
+                        this.DeviceInfo.net = (UInt16)((_Buff_Rx[6] << 8) + _Buff_Rx[7]);
+                        this.DeviceInfo.station = (UInt16)((_Buff_Rx[8] << 8) + _Buff_Rx[9]);
+                        this.DeviceInfo.commNo = _Buff_Rx[10];
+                        break;
+                    case 1:
+                        throw new Exception("Default error.");
+                    case 2:
+                        throw new Exception("Illegal commNo.");
+                    case 3:
+                        throw new Exception("Can't find the commNo.");
+                    case 4:
+                        throw new Exception("Find timeout.");
+                    default:
+                        throw new Exception("Default error.");
+                }
+                #endregion
             }
-            #endregion
-
-            #region 返回数据成功标志位的解释与处理
-
-            switch (_Buff_Rx[2])
+            finally
             {
-                case 0:
-                    this.DeviceInfo.type = _Buff_Rx[3];
-                    this.DeviceInfo.serial = _Buff_Rx[4];
-                    this.DeviceInfo.model = _Buff_Rx[5];
-                    this.DeviceInfo.net = (UInt16)((_Buff_Rx[6] << 8) + _Buff_Rx[7]);
-                    this.DeviceInfo.station = (UInt16)((_Buff_Rx[8] << 8) + _Buff_Rx[9]);
-                    this.DeviceInfo.commNo = _Buff_Rx[10];
-                    break;
-                case 1:
-                    throw new Exception("Default error.");
-                case 2:
-                    throw new Exception("Illegal commNo.");
-                case 3:
-                    throw new Exception("Can't find the commNo.");
-                case 4:
-                    throw new Exception("Find timeout.");
-                default:
-                    throw new Exception("Default error.");
+                sema.Release();
             }
-            #endregion
 
             #endregion
         }
@@ -691,7 +731,7 @@ namespace XNetClient
         public void FindDevice(string _commuPort, string _id)
         {
             byte _port = 0;
-            if (_commuPort.Substring(0, 3).ToLower() == "com")
+            if (_commuPort.ToLower().StartsWith("com", StringComparison.Ordinal))
             {
                 _port = Convert.ToByte(_commuPort.ToLower().Split('m')[1]);
             }
@@ -829,7 +869,7 @@ namespace XNetClient
                 while (rxbufIndex < _length)
                 {
                     rxLength = 0;
-                    rxLength = tcpClient.Client.Receive(_Buff_Rx, 2, _length - rxbufIndex, SocketFlags.None);
+                    rxLength = tcpClient.Client.Receive(_Buff_Rx, 2 + rxbufIndex, _length - rxbufIndex, SocketFlags.None);
                     if (rxLength == 0)
                     {
                         throw new Exception(Language.GetString("远程主机积极拒绝。", "Connection disconnected."));
@@ -1372,7 +1412,7 @@ namespace XNetClient
             int _dataLength = 22;
             byte[] _Buff_Tx = new byte[24];
             byte[] _Buff_Rx = new byte[2];
-            byte[] _buf_read = new byte[9000];
+            byte[] _buf_read = new byte[65535];
             if (regLength > PacketMaxLength)
             {
                 throw new Exception(Language.GetString("每次读取寄存器个数不能超过20000个。", "You can read no more than 20000 regs once."));
@@ -1571,7 +1611,7 @@ namespace XNetClient
             int regLength = _regs.Length;
             int _dataLength = 12;
             int _sendLength;
-            byte[] _Buff_Tx = new byte[1500];
+            byte[] _Buff_Tx = new byte[65536];
             byte[] _Buff_Rx = new byte[2];
             byte[] _buf_write = new byte[9000];
             if (regLength > PacketMaxLength)
@@ -2124,7 +2164,7 @@ namespace XNetClient
         /// <param name="_num"></param>
         void BufToCoils(byte[] _buf, int _bufStartIndex, byte _startBit, UInt16[] _coils, int _num)
         {
-            for (int i = 0; i < _num; i++)
+            for (int i = 0, bit = 0; i < _num; bit++)
             {
                 byte temp = 0;
                 if (_startBit != 0)
@@ -2132,8 +2172,8 @@ namespace XNetClient
                     _startBit--;
                     continue;
                 }
-                temp = (byte)(_buf[_bufStartIndex + (i / 8)] >> (i % 8) & 0x01);
-                _coils[i] = temp;
+                temp = (byte)(_buf[_bufStartIndex + (bit / 8)] >> (bit % 8) & 0x01);
+                _coils[i++] = temp;
             }
         }
 
@@ -3269,6 +3309,7 @@ namespace XNetClient
         private void StartAliveThread()
         {
             Thread thread1 = new Thread(KeepAliveThread);
+            thread1.IsBackground = true;
             thread1.Start();
         }
 
@@ -3300,12 +3341,14 @@ namespace XNetClient
                             ret = tcpClient.Client.Send(_Buff_Tx, 3, SocketFlags.None);
                             if (ret == 0)
                             {
+                                sema.Release();
                                 return;
                             }
                             ret = 0;
                             ret = tcpClient.Client.Receive(_Buff_Rx, 3, SocketFlags.None);
                             if (ret == 0)
                             {
+                                sema.Release();
                                 return;
                             }
 
