@@ -110,7 +110,8 @@ namespace XNetClient
                             key.Content = Lines1[i].Replace(" ", "");
                         }
                         CurrentSection.Keys.Add(key);
-                        CurrentSection.KeyMaps.Add(key.Name, key);
+                        if (key.Name != "InvalidLine" || !CurrentSection.KeyMaps.ContainsKey(key.Name))
+                            CurrentSection.KeyMaps.Add(key.Name, key);
                     }
                 }
 
