@@ -603,7 +603,7 @@ namespace ABox
             cfgStr = path + "\\PELTARO\\XNET\\config.ini";
             i = GetPrivateProfileString(section, key, null, temp, temp.GetUpperBound(0), cfgStr);
             str = System.Text.Encoding.GetEncoding(0).GetString(temp);
-            str = str.Substring(0, i);
+            str = str.Substring(0, str.IndexOf('\0'));
             return str;
         }
     }

@@ -3393,11 +3393,11 @@ namespace XNetClient
             configPath = common + "\\PELTARO\\XNET\\config.ini";
             _len = GetPrivateProfileString(appName, keyName, null, _tempbuff, _tempbuff.GetUpperBound(0), configPath);
             ExePath = System.Text.Encoding.GetEncoding(0).GetString(_tempbuff);
-            ExePath = ExePath.Substring(0, _len);
+            ExePath = ExePath.Substring(0, ExePath.IndexOf('\0'));
 
             _len = GetPrivateProfileString(appName, keyName2, null, _tempbuff, _tempbuff.GetUpperBound(0), configPath);
             serverName = System.Text.Encoding.GetEncoding(0).GetString(_tempbuff);
-            serverName = serverName.Substring(0, _len);
+            serverName = serverName.Substring(0, serverName.IndexOf('\0'));
             serverPath = ExePath + "\\" + serverName;
             #endregion
             //启动服务器
