@@ -44,62 +44,62 @@ namespace COBox.COBox配置程序.UI层
 
         private void labelAddCustomEds_Click(object sender, EventArgs e)
         {
-            TreeNode node;
-            TreeNode node2;
+            TreeNode newVendorNode;
+            TreeNode newProductNode;
             EDS target = new EDS();
-            string text = target.LoadWithDialog();
-            if (text != null)
+            string edsPath = target.LoadWithDialog();
+            if (edsPath != null)
             {
-                bool flag = true;
+                bool added = true;
                 try
                 {
-                    flag = COBoxCfg.COBoxMainInstance.COData.AddCustomEds(text, target);
+                    added = COBoxCfg.COBoxMainInstance.COData.AddCustomEds(edsPath, target);
                 }
-                catch (Exception exception2)
+                catch (Exception ex)
                 {
-                    if (exception2.Data["Type"] == null)
+                    if (ex.Data["Type"] == null)
                     {
                         throw;
                     }
-                    MessageBox.Show(exception2.Message);
+                    MessageBox.Show(ex.Message);
                     return;
                 }
-                if (flag)
+                if (added)
                 {
                     foreach (TreeNode vendorNode in this.TreeNodeRoot.Nodes)
                     {
                         if (vendorNode.Text == target.GetVendorName())
                         {
-                            TreeNode node5 = new TreeNode();
-                            vendorNode.Nodes.Add(node5);
-                            node5.Text = target.GetProductName();
-                            node5.Tag = target;
-                            node5.ContextMenuStrip = this.contextMenuStripNode;
-                            this.treeViewEDS.SelectedNode = node5;
+                            TreeNode productNode = new TreeNode();
+                            vendorNode.Nodes.Add(productNode);
+                            productNode.Text = target.GetProductName();
+                            productNode.Tag = target;
+                            productNode.ContextMenuStrip = this.contextMenuStripNode;
+                            this.treeViewEDS.SelectedNode = productNode;
                             this.treeViewEDS.Focus();
                             return;
                         }
                     }
-                    node = new TreeNode();
-                    this.TreeNodeRoot.Nodes.Add(node);
-                    node.Text = target.GetVendorName();
-                    node2 = new TreeNode();
-                    node.Nodes.Add(node2);
-                    node2.Text = target.GetProductName();
-                    node2.Tag = target;
-                    node2.ContextMenuStrip = this.contextMenuStripNode;
-                    this.treeViewEDS.SelectedNode = node2;
+                    newVendorNode = new TreeNode();
+                    this.TreeNodeRoot.Nodes.Add(newVendorNode);
+                    newVendorNode.Text = target.GetVendorName();
+                    newProductNode = new TreeNode();
+                    newVendorNode.Nodes.Add(newProductNode);
+                    newProductNode.Text = target.GetProductName();
+                    newProductNode.Tag = target;
+                    newProductNode.ContextMenuStrip = this.contextMenuStripNode;
+                    this.treeViewEDS.SelectedNode = newProductNode;
                     this.treeViewEDS.Focus();
                 }
                 else
                 {
                     foreach (TreeNode vendorNode in this.TreeNodeRoot.Nodes)
                     {
-                        foreach (TreeNode node3 in vendorNode.Nodes)
+                        foreach (TreeNode productNode in vendorNode.Nodes)
                         {
-                            if (node3.Text == target.GetProductName())
+                            if (productNode.Text == target.GetProductName())
                             {
-                                this.treeViewEDS.SelectedNode = node3;
+                                this.treeViewEDS.SelectedNode = productNode;
                                 this.treeViewEDS.Focus();
                             }
                         }
@@ -149,9 +149,9 @@ namespace COBox.COBox配置程序.UI层
                 }
                 else
                 {
-                    foreach (Device device2 in COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus.Devices.Values)
+                    foreach (Device device in COBoxCfg.COBoxMainInstance.DeviceListFormInstance.CanBus.Devices.Values)
                     {
-                        if (device2.Eds.FullName == tag.FullName)
+                        if (device.Eds.FullName == tag.FullName)
                         {
                             MessageBox.Show(Language.GetString("删除失败：请先删除项目中的以此EDS文件描述的设备。", "Delete failed：Please delete the device created by this EDS."));
                             return;
@@ -321,24 +321,24 @@ namespace COBox.COBox配置程序.UI层
             this.TreeNodeRoot.Text = Language.GetString("CANopen设备列表", "CANopen Devices");
             foreach (VendorEDSList list in COBoxCfg.COBoxMainInstance.COData.VendorEdsMap.Values)
             {
-                TreeNode node = new TreeNode();
-                node.Text = list.VendorName;
+                TreeNode vendorNode = new TreeNode();
+                vendorNode.Text = list.VendorName;
                 if (list.VendorName == "Wuxi Peltaro Electric Co.,Ltd")
                 {
-                    this.TreeNodeRoot.Nodes.Insert(0, node);
+                    this.TreeNodeRoot.Nodes.Insert(0, vendorNode);
                 }
                 else
                 {
-                    this.TreeNodeRoot.Nodes.Add(node);
+                    this.TreeNodeRoot.Nodes.Add(vendorNode);
                 }
                 foreach (string str in list.EDSMap.Keys)
                 {
-                    TreeNode node2 = new TreeNode();
-                    node.Nodes.Add(node2);
-                    node2.Text = str;
+                    TreeNode productNode = new TreeNode();
+                    vendorNode.Nodes.Add(productNode);
+                    productNode.Text = str;
                     EDS eds = list.EDSMap[str];
-                    node2.Tag = eds;
-                    node2.ContextMenuStrip = this.contextMenuStripNode;
+                    productNode.Tag = eds;
+                    productNode.ContextMenuStrip = this.contextMenuStripNode;
                 }
             }
             this.treeViewEDS.ExpandAll();
