@@ -653,7 +653,7 @@ namespace CanControlAPI
                 List<CanDevice> devices;
                 List<SdoFrame> frames;
                 CanCannel channel;
-                if (ParseResult(data) == 0xFFFFFFFFu || !ParseChannel(data, 0, out nextOffset, out devices, out channelIndex, out frames))
+                if (!ParseChannel(data, 0, out nextOffset, out devices, out channelIndex, out frames))
                     return false;
                 if (channelIndex != (uint)station)
                     continue; //该CAN线未下载配置
