@@ -1759,8 +1759,7 @@ namespace COBox.COBox配置程序.数据层
                 else
                 {
                     _usedMaps.Add(subs[i]);
-                    int size = Convert.ToInt32(mapStr.Substring(8), 16);
-                    _usedBytes = _usedBytes + (size <= MaxBytesPerPdo ? 1 : size / 8);
+                    _usedBytes = _usedBytes + GetMapByteSize(subs[i]);
                 }
             }
             return true;
