@@ -105,6 +105,7 @@ namespace Tests
             File.Delete(path);
             Assert.Equal(1, eds.ByteNoOfPdo("[1800]", "[a000]"));
             Assert.Equal("[a000]", eds.GetObjByByteIndex("[1800]", 2).Name);
+            Assert.Contains(eds.GetDeviceProfileSections(), s => s.Name == "[a000]");
         }
 
         [Fact]

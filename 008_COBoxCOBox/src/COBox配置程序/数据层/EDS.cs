@@ -772,7 +772,7 @@ namespace COBox.COBox配置程序.数据层
             {
                 if (_sc.Name.Substring(0, 2) == "[6" || _sc.Name.Substring(0, 2) == "[7" ||
                     _sc.Name.Substring(0, 2) == "[8" || _sc.Name.Substring(0, 2) == "[9" ||
-                    _sc.Name.Substring(0, 2) == "[A" || _sc.Name.Substring(0, 2) == "[B")
+                    _sc.Name.Substring(0, 2) == "[a" || _sc.Name.Substring(0, 2) == "[b")
                 {
                     return true;
                 }
